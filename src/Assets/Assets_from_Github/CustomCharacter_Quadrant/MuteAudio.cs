@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MuteAudio : MonoBehaviour
+{
+    void Start()
+    {
+        AudioListener.volume = 0;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "MyScriptableObjects/Ability/Movement/Move")]
+public class MoveSO : AbilitySO
+{
+}

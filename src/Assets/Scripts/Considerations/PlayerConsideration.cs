@@ -1,0 +1,4 @@
+public abstract class PlayerConsideration : Consideration2<PlayerInfo>
+{
+
+}

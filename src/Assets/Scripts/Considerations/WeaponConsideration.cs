@@ -1,0 +1,4 @@
+public abstract class WeaponConsideration : Consideration2<Weapon>
+{
+
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class NodeV3
+{
+    public enum NodeType
+    {
+        None,
+        Platform,
+        Wall,
+        JumpP,
+        StandP,
+        EdgeL,
+        EdgeR,
+        StartPoint,
+        Path,
+        Air
+    }
+
+    public Vector3 WorldPos { get;  private set; }
+    public int GridX { get;  private set; }
+    public int GridY { get;  private set; }
+
+    public NodeType type;
+
+    public int gCost;
+    public int hCost;
+
+    public int jumpCost = 1;
+
+    public NodeV3 parent;
+
+    public NodeV3(Vector2 worldPos, int gridX, int gridY)
+    {
+        WorldPos = worldPos;
+        GridX = gridX;
+        GridY = gridY;
+    }
+
+    public int GetFCost()
+    {
+        return gCost + hCost;
+    }
+}

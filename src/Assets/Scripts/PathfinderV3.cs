@@ -1,0 +1,156 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Debug = UnityEngine.Debug;
+
+public class PathfinderV3 : MonoBehaviour
+{
+    [SerializeField] private int horCost = 10;
+    [SerializeField] private int diagCost = 14;
+    [SerializeField] public Transform seeker;
+
+    GridV3 grid;
+    void Start()
+    {
+        grid = GetComponent<GridV3>();
+        FindPath(grid.WorldPointToNode(seeker.position));
+    }
+
+    #region MovingAlongStartPoint
+    Stopwatch stopwatch = Stopwatch.StartNew();
+
+
+    #endregion
+
+    #region MovingAlongEdgePoints
+    // Determine the minimum general path from the start node
+    public void FindPath(NodeV3 start)
+    {
+        NodeV3 currentNode = start;
+        List<NodeV3> path = new List<NodeV3>();
+        // addd the startnode as the first, then we backtrace it later
+        path.Add(currentNode);
+
+        foreach (var node in grid.grid)
+        {
+            if (node.type != NodeV3.NodeType.StartPoint)
+                continue;
+
+            List<NodeV3> pathCheck = new List<NodeV3>();
+            NodeV3 currentNodeCheck = node;
+            NodeV3 lineNode = node;
+            while (true)
+            {
+                // stop when we reach a node that is not air (to exclude wall paths)
+                if (currentNodeCheck.type != NodeV3.NodeType.Air)
+                {
+                    // get the last Air Node and move backwards
+
+                    // Move back to StandP
+
+                    for (int i = 1; i < pathCheck.Count; i++)
+                    {
+                        NodeV3 currentPathNode = currentNodeCheck;
+
+                        if (grid.WithinBoundaries(currentPathNode.GridX, currentPathNode.GridY+1))
+                        {
+                            if (currentNodeCheck.type == NodeV3.NodeType.JumpP)
+                            {
+                                // if there is Just 1 air node only, switch to jumpP
+                                if (i == 1)
+                                {
+                                    currentPathNode = grid.grid[currentPathNode.GridX, currentPathNode.GridY+1];
+                                }
+                                else
+                                {
+                                    if (i % 2 == 0)
+                                        currentPathNode = grid.grid[currentPathNode.GridX + ((currentNodeCheck.GridX >= start.GridX)? -1: 1) * (i-1), currentPathNode.GridY+1];
+                                    else
+                                        currentPathNode = grid.grid[currentPathNode.GridX + ((currentNodeCheck.GridX >= start.GridX)? -1: 1) * (i), currentPathNode.GridY];
+                                }
+                                 pathCheck.Add(currentPathNode);
+                            }
+                        }
+                    }
+                    break;
+                }
+                else
+                {
+                    if (currentNodeCheck == start)
+                        break;
+                    // skip if jump area is not reachable
+                    int offsetR = 1;
+                    int offsetL = 1;
+                    while (currentNodeCheck.type == NodeV3.NodeType.Air)
+                    {
+                        int nodeRX = currentNodeCheck.GridX + offsetR;
+                        int nodeLX = currentNodeCheck.GridX - offsetL;
+
+                        // get the smaller distance between the target and the either side
+                        int statementR = ((float)Vector2.Distance(grid.grid[nodeRX, currentNodeCheck.GridY].WorldPos, start.WorldPos) <
+                                        (float)Vector2.Distance(grid.grid[nodeLX, currentNodeCheck.GridY].WorldPos, start.WorldPos)) ? 1 : 0;
+
+                        if (statementR > 0)
+                        {
+                            if (grid.grid[nodeRX, currentNodeCheck.GridY].type != NodeV3.NodeType.Air)
+                            {
+                                pathCheck.Add(grid.grid[nodeRX, currentNodeCheck.GridY]);
+                                break;
+                            }
+                            else
+                                pathCheck.Add(grid.grid[nodeRX, currentNodeCheck.GridY]);
+                            
+                            offsetR++;
+                            offsetL = 1;
+                        }
+                        else
+                        {
+                            if (grid.grid[nodeLX, currentNodeCheck.GridY].type != NodeV3.NodeType.Air)
+                            {
+                                pathCheck.Add(grid.grid[nodeLX, currentNodeCheck.GridY]);
+                                break;
+                            }
+                            else
+                                pathCheck.Add(grid.grid[nodeLX, currentNodeCheck.GridY]);
+
+                            offsetL++;
+                            offsetR = 1;
+                        }
+                    }
+
+                    // move up as soon as repeating horizontal path is detected
+                    if (lineNode == currentNodeCheck)
+                    {
+                        pathCheck.Add(grid.grid[lineNode.GridX, lineNode.GridY + 1]);
+                    }
+                    else
+                    {
+                        lineNode = currentNodeCheck;
+                    }
+
+                }
+                currentNodeCheck = grid.grid[currentNodeCheck.GridX, currentNodeCheck.GridY+1];
+            }
+
+            if (pathCheck.Count < path.Count)
+            {
+                path = pathCheck;
+            }
+
+            pathCheck.Clear();
+        }
+        
+        if (path.Count > 1)
+        {
+            // convert the last node of the path to Air
+            path[path.Count-1].type = NodeV3.NodeType.Air;
+            
+
+            stopwatch.Stop();
+            Debug.Log("Elapsed Milliseconds: " + stopwatch.ElapsedMilliseconds.ToString());
+        }
+
+        grid.path = path;
+    }
+   #endregion
+}

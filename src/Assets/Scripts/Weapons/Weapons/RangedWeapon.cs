@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class RangedWeapon : Weapon
+{
+    [SerializeField] protected Transform firePoint;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "MyScriptableObjects/Primitives/Bool")]
+public class BoolSO : ScriptableObject
+{
+    public bool value;
+}

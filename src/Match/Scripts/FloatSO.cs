@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "MyScriptableObjects/Primitives/Float")]
+public class FloatSO : ScriptableObject
+{
+    public float value;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MeleeWeapon
+{
+    void Start()
+    {
+
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}

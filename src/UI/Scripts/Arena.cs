@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class Arena
+{
+    public Sprite sprite;
+    public int sceneIndex;
+    public string arenaName;
+}
