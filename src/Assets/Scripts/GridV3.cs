@@ -4,11 +4,13 @@ using UnityEngine;
 public class GridV3 : MonoBehaviour
 {
     [SerializeField] private Vector2 gridWorldSize;
-    [SerializeField] private LayerMask obstacleMask = 9;
+    [SerializeField] private LayerMask obstacleMask = 512;
 
     public NodeV3[,] grid;
 
     [SerializeField] public float nodeDiameter;
+    [SerializeField] public float nodeMargin;
+    [SerializeField] private Transform orgin;
 
     private int gridRow;
     private int gridColl;
@@ -31,20 +33,16 @@ public class GridV3 : MonoBehaviour
     #region Initialize Grid and Links
 
     // Initialize NodeV3s
-    private void SliceGrid() 
+    void SliceGrid()
     {
         grid = new NodeV3[gridRow, gridColl];
-        Vector2 gridOrigin = new Vector2(transform.position.x - gridWorldSize.x / 2, 
-                                               transform.position.y - gridWorldSize.y / 2);
 
-        // iterate over the entire grid to place nodes
         for (int i = 0; i < gridRow; i++)
         {
             for (int j = 0; j < gridColl; j++)
             {
-                // center coordinate of the NodeV3
-                Vector2 nodePos = gridOrigin + new Vector2(i * nodeDiameter + nodeDiameter / 2, j * nodeDiameter + nodeDiameter / 2);
-                grid[i, j] = new NodeV3(nodePos, i, j);
+                Vector2 worldPos = (Vector2)orgin.position + new Vector2(i * nodeDiameter + nodeDiameter / 2, j * nodeDiameter + nodeDiameter / 2);
+                grid[i, j] = new NodeV3(worldPos, i, j);
             }
         }
     }
@@ -93,6 +91,28 @@ public class GridV3 : MonoBehaviour
                 else
                 {
                     grid[i, j].type = NodeV3.NodeType.None;
+                }
+            }
+        }
+
+        for (int i = 0; i < gridColl; i++)
+        {
+            for (int j = 0; j < gridRow; j++)
+            {
+
+                if (j - 1 >= 0 && grid[j - 1, i].type == NodeV3.NodeType.Air)
+                {
+                    if (grid[j, i].type == NodeV3.NodeType.JumpP || grid[j, i].type == NodeV3.NodeType.StandP)
+                    {
+                        grid[j, i].type = NodeV3.NodeType.EdgeL;
+                    }
+                }
+                if (j + 1 < gridRow && grid[j + 1, i].type == NodeV3.NodeType.Air)
+                {
+                    if (grid[j, i].type == NodeV3.NodeType.JumpP || grid[j, i].type == NodeV3.NodeType.StandP)
+                    {
+                        grid[j, i].type = NodeV3.NodeType.EdgeR;
+                    }
                 }
             }
         }
@@ -162,15 +182,8 @@ public class GridV3 : MonoBehaviour
     // Project the given world coordinates to grid coordinates
     public NodeV3 WorldPointToNode(Vector2 worldPos)
     {
-        float percentX = (worldPos.x + gridWorldSize.x / 2) / gridWorldSize.x;
-        float percentY = (worldPos.y + gridWorldSize.y / 2) / gridWorldSize.y;
-
-        // clamp to the grid bounds
-        percentX = Mathf.Clamp01(percentX);
-        percentY = Mathf.Clamp01(percentY);
-
-        int x = Mathf.RoundToInt((gridRow - 1) * percentX);
-        int y = Mathf.RoundToInt((gridColl - 1) * percentY);
+        int x = Mathf.FloorToInt((worldPos - (Vector2)orgin.position).x / nodeDiameter);
+        int y = Mathf.FloorToInt((worldPos - (Vector2)orgin.position).y / nodeDiameter);
 
         return grid[x, y];
     }

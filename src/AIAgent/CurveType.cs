@@ -1,0 +1,6 @@
+public enum CurveType
+{
+    Linear,
+    Logistic,
+    Sine
+}

@@ -1,0 +1,6 @@
+public enum StrategyID
+{
+    Aggressive,
+    Defensive,
+    Greedy
+}

@@ -1,0 +1,13 @@
+public enum CategoryID
+{
+    Hat,
+    Hair,
+    Head,
+    Eyes,
+    Nose,
+    Mouth,
+    Arms,
+    Legs,
+    Preset,
+    Brain
+}

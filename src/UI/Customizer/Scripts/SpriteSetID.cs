@@ -1,0 +1,5 @@
+public enum SpriteSetID
+{
+    Default,
+    Alternative
+}
