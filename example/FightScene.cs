@@ -121,7 +121,7 @@ public static class FightScene
         fighter.Add<Sense>("size", new Vector2(6f, 2f), "layerMask", (LayerMask)(1 << Items));
 
         fighter.Child("HitBox", Vector2.zero, "HitBox", Characters).Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f), "isTriggerValue", true);
-        KnockbackSO knockback = Build.Asset<KnockbackSO>("knockForceAir", new Vector2(4f, 2f), "knockForceGround", new Vector2(3f, 3f));
+        KnockbackSO knockback = Build.Asset<KnockbackSO>("knockForceAir", new Vector2(2f, 1f), "knockForceGround", new Vector2(2f, 2f));
         AirStunSO airStun = ScriptableObject.CreateInstance<AirStunSO>();
         foreach (Vector2 limb in new[] { new Vector2(0.8f, 0.3f), new Vector2(0.8f, -0.6f) })
         {

@@ -9,7 +9,7 @@ public static class Program
     // Each step: the key held, from which second, for how long.
     private static readonly (string key, float at, float hold)[] Sequence =
     {
-        ("d", 0f, 1.5f), ("w", 1.6f, 0.1f), ("j", 2.5f, 0.2f), ("a", 3f, 1f), ("k", 4.2f, 0.2f), ("s", 5f, 0.5f)
+        ("d", 0f, 0.6f), ("w", 0.8f, 0.1f), ("j", 1.5f, 0.2f), ("a", 2.2f, 0.6f), ("k", 3.2f, 0.2f), ("s", 4f, 0.5f)
     };
 
     public static void Main()
@@ -22,7 +22,7 @@ public static class Program
         {
             for (int frame = 0; frame < 50; frame++)
             {
-                float time = (Time.time % 6f) + 0.01f;
+                float time = (Time.time % 5f) + 0.01f;
                 foreach ((string key, float at, float hold) in Sequence)
                 {
                     if (time >= at && time < at + hold)

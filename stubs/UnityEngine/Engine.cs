@@ -32,8 +32,14 @@ namespace UnityEngine
 
         internal static float Now => (float)(InFixedStep ? FixedTime : Time);
 
+        // Forgets the scene without messages; what it held compares equal to null from now on.
         internal static void Reset()
         {
+            foreach (GameObject go in Objects)
+            {
+                go.components.ForEach(c => c.destroyed = true);
+                go.destroyed = true;
+            }
             Objects.Clear();
             Scenes.Clear();
             coroutines.Clear();
@@ -334,10 +340,14 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            foreach (KeyValuePair<double, Object> entry in destroys.Where(d => d.Key <= Time + 1e-6).ToList())
+            List<KeyValuePair<double, Object>> due;
+            while ((due = destroys.Where(d => d.Key <= Time + 1e-6).ToList()).Count > 0)
             {
-                destroys.Remove(entry);
-                DestroyNow(entry.Value);
+                foreach (KeyValuePair<double, Object> entry in due)
+                {
+                    destroys.Remove(entry);
+                    DestroyNow(entry.Value);
+                }
             }
         }
 
