@@ -89,7 +89,7 @@ public class GA
             i++;
         }
 
-        return i;
+        return value < 0f ? i - 1 : i;
     }
 
     public void Mate(Chromozome p1 , Chromozome p2 , Chromozome c1 , Chromozome c2)
