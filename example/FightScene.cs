@@ -44,7 +44,7 @@ public static class FightScene
             Build.Asset<PlayerSettings>("brainIndex", 1, "setIndex", 1, "headSetIndex", 1)
         });
         GameObject spawner = Build.Inactive("PlayerSpawner", Vector2.zero);
-        spawner.Add<PlayerSpawner>("spawnPoints", new[] { Build.Object("SpawnBlue", new Vector2(-4f, 1f)), Build.Object("SpawnRed", new Vector2(4f, 1f)) },
+        spawner.Add<PlayerSpawner>("spawnPoints", new[] { Build.Object("SpawnBlue", new Vector2(-4f, 0.3f)), Build.Object("SpawnRed", new Vector2(4f, 0.3f)) },
             "playerSettingsDB", settings, "brainDB", brains);
         spawner.SetActive(true);
         return gameData;
@@ -90,12 +90,13 @@ public static class FightScene
         return visionOC;
     }
 
-    // A fighter prefab with everything its scripts look up; brain adds the component that drives it.
+    // A fighter prefab with everything its scripts look up; brain adds the component that drives it. Its pivot is
+    // near its feet, so that it stands in the grid's walkable nodes.
     public static GameObject Fighter(string name, GameDataSO gameData, GridSO grid, Action<GameObject> brain)
     {
         GameObject fighter = Host.Prefab(name);
         fighter.layer = Characters;
-        fighter.Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f));
+        fighter.Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f), "offsetValue", new Vector2(0f, 0.7f));
         fighter.Add<Rigidbody2D>();
         fighter.Add<SpriteRenderer>();
         fighter.Add<Animator>("controller", new RuntimeAnimatorController("Fighter"));
@@ -115,29 +116,29 @@ public static class FightScene
         fighter.Add<AirPunch>("airPunchData", Build.Asset<AirAttackSO>("cooldown", 0.5f, "energyCost", 5f));
         fighter.Add<AirKick>("airKickData", Build.Asset<AirAttackSO>("cooldown", 0.5f, "energyCost", 5f));
         fighter.Add<Stomp>("stompData", Build.Asset<StompSO>("stompForce", 15f, "maxStompCharges", 1, "cooldown", 1f, "energyCost", 10f));
-        fighter.Add<KOManager>("respawnDuration", 2f, "respawnPos", new Vector2(0f, 4f));
+        fighter.Add<KOManager>("respawnDuration", 2f, "respawnPos", new Vector2(0f, 3.3f));
         fighter.Add<PlayerInfo>("gameData", gameData);
         fighter.Add<NodeFollower>("grid", grid);
         fighter.Add<Sense>("size", new Vector2(6f, 2f), "layerMask", (LayerMask)(1 << Items));
 
-        fighter.Child("HitBox", Vector2.zero, "HitBox", Characters).Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f), "isTriggerValue", true);
+        fighter.Child("HitBox", Vector2.zero, "HitBox", Characters).Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f), "offsetValue", new Vector2(0f, 0.7f), "isTriggerValue", true);
         KnockbackSO knockback = Build.Asset<KnockbackSO>("knockForceAir", new Vector2(2f, 1f), "knockForceGround", new Vector2(2f, 2f));
         AirStunSO airStun = ScriptableObject.CreateInstance<AirStunSO>();
-        foreach (Vector2 limb in new[] { new Vector2(0.8f, 0.3f), new Vector2(0.8f, -0.6f) })
+        foreach (Vector2 limb in new[] { new Vector2(0.8f, 1f), new Vector2(0.8f, 0.1f) })
         {
-            GameObject child = fighter.Child(limb.y > 0f ? "Fist" : "Foot", limb, "Untagged", Characters);
+            GameObject child = fighter.Child(limb.y > 0.5f ? "Fist" : "Foot", limb, "Untagged", Characters);
             child.Add<CircleCollider2D>("radiusValue", 0.3f, "isTriggerValue", true);
             child.Add<LimbScript>("knockbackData", knockback, "airStunData", airStun);
         }
 
-        SpriteRenderer head = fighter.Child("Head", new Vector2(0f, 0.6f)).Add<SpriteRenderer>();
-        SpriteRenderer hat = fighter.Child("Hat", new Vector2(0f, 1f)).Add<SpriteRenderer>();
+        SpriteRenderer head = fighter.Child("Head", new Vector2(0f, 1.3f)).Add<SpriteRenderer>();
+        SpriteRenderer hat = fighter.Child("Hat", new Vector2(0f, 1.7f)).Add<SpriteRenderer>();
         fighter.Add<SpriteChanger>("spriteDB", Sprites(), "bodyParts", new[] { Build.Part(SpriteType.Head, head), Build.Part(SpriteType.Hat, hat) });
 
         GameObject bar = fighter.Child("HealthBar", Vector2.zero);
         GameObject lives = bar.Child("Lives", new Vector2(0f, 0.3f));
         bar.Add<HealthBar>("healthBar", bar.Child("Health", Vector2.zero).Add<Image>(), "energyBar", bar.Child("Energy", new Vector2(0f, -0.2f)).Add<Image>(),
-            "lives", lives, "livesText", lives.Add<Text>(), "yOffset", 1.5f);
+            "lives", lives, "livesText", lives.Add<Text>(), "yOffset", 2.2f);
 
         brain(fighter);
         return fighter;
@@ -189,14 +190,14 @@ public static class FightScene
         WeaponSO data = Build.Asset<WeaponSO>("damage", 25f, "attackSpeed", 1f, "weaponRange", 1f, "weaponCharges", 2f, "tier", 1,
             "knockbackData", Build.Asset<KnockbackSO>("knockForceGround", new Vector2(1f, 4f)), "statusEffects", new StatusEffectSO[] { Build.Asset<RootSO>("duration", 1f) });
         GameObject trap = Weapon("BearTrap", data);
-        trap.Add<BearTrap>("baseData", data, "gameData", gameData, "awakeTime", 1f, "chargePrefab", charge, "spawnLoc", trap.Child("SpawnLoc", new Vector2(0f, -0.5f)).transform);
+        trap.Add<BearTrap>("baseData", data, "gameData", gameData, "awakeTime", 1f, "chargePrefab", charge, "spawnLoc", trap.Child("SpawnLoc", new Vector2(0f, -1f)).transform);
         return trap;
     }
 
     // The parts every weapon prefab has: a sprite, a body that falls when free, the pickup collider, its own animator.
     private static GameObject Weapon(string name, WeaponSO data)
     {
-        data.With("handPos", new Vector3(0.6f, 0.2f), "overrideAnimator", new RuntimeAnimatorController(name + "Override"),
+        data.With("handPos", new Vector3(0.6f, 0.9f), "overrideAnimator", new RuntimeAnimatorController(name + "Override"),
             "defaultAnimator", new RuntimeAnimatorController("Fighter"));
         data.name = name;
         GameObject weapon = Host.Prefab(name);

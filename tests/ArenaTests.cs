@@ -50,8 +50,8 @@ public class ArenaTests
         Text[] texts = Texts(4);
         GameObject fighter = FightScene.Fighter("Randsmart", Scene.Data, Scene.Grid, go => go.Add<Randsmart>());
         GameObject arena = Build.Inactive("Arena", Vector2.zero);
-        GeneticArena script = arena.Add<GeneticArena>("playerPrefab", fighter.GetComponent<Randsmart>(), "blueSpot", Build.Object("Blue", new Vector2(-4f, 1f)).transform,
-            "redSpot", Build.Object("Red", new Vector2(4f, 1f)).transform, "crateSpawner", spawners[0], "globeSpawner", spawners[1], "population", 4, "generations", 2,
+        GeneticArena script = arena.Add<GeneticArena>("playerPrefab", fighter.GetComponent<Randsmart>(), "blueSpot", Build.Object("Blue", new Vector2(-4f, 0.3f)).transform,
+            "redSpot", Build.Object("Red", new Vector2(4f, 0.3f)).transform, "crateSpawner", spawners[0], "globeSpawner", spawners[1], "population", 4, "generations", 2,
             "mutationChance", 0.5f, "bestPercentile", 0.25f, "bestOf", 1, "matchTime", 1f);
         arena.Add<ArenaUI>("arena", script, "genNr", texts[0], "blueStats", texts[1], "redStats", texts[2], "timer", texts[3]);
 
@@ -86,8 +86,8 @@ public class ArenaTests
         GameObject student = FightScene.Fighter("Randsmart", Scene.Data, Scene.Grid, go => go.Add<Randsmart>());
         GameObject trainer = FightScene.Fighter("Trainer", Scene.Data, Scene.Grid, go => go.Add<HardCoded>());
         GameObject arena = Build.Inactive("Arena", Vector2.zero);
-        GeneticArenaV2 script = arena.Add<GeneticArenaV2>("studentAI", student.GetComponent<Randsmart>(), "trainerAI", trainer, "blueSpot", Build.Object("Blue", new Vector2(-4f, 1f)).transform,
-            "redSpot", Build.Object("Red", new Vector2(4f, 1f)).transform, "crateSpawner", spawners[0], "globeSpawner", spawners[1], "population", 4, "generations", 2,
+        GeneticArenaV2 script = arena.Add<GeneticArenaV2>("studentAI", student.GetComponent<Randsmart>(), "trainerAI", trainer, "blueSpot", Build.Object("Blue", new Vector2(-4f, 0.3f)).transform,
+            "redSpot", Build.Object("Red", new Vector2(4f, 0.3f)).transform, "crateSpawner", spawners[0], "globeSpawner", spawners[1], "population", 4, "generations", 2,
             "mutationChance", 0.5f, "bestPercentile", 0.25f, "bestOf", 1, "matchTime", 1f);
         arena.Add<ArenaUIV2>("arena", script, "genNr", texts[0], "blueStats", texts[1], "timer", texts[2]);
 

@@ -14,8 +14,8 @@ public class BrainTests
     public void DummyBrainClosesOnTheEnemyAndPunches()
     {
         Scene.Level();
-        GameObject enemy = Scene.Fighter(new Vector2(-3f, 1f));
-        GameObject dummy = Scene.Fighter(new Vector2(-7f, 1f), go => go.Add<CharacterBrain>("brainData", Dummy(FightScene.Items)));
+        GameObject enemy = Scene.Fighter(new Vector2(-3f, 0.3f));
+        GameObject dummy = Scene.Fighter(new Vector2(-7f, 0.3f), go => go.Add<CharacterBrain>("brainData", Dummy(FightScene.Items)));
         Host.Run(3f);
 
         Assert.True(dummy.transform.position.x > -4f);
@@ -28,8 +28,8 @@ public class BrainTests
     public void DummyBrainDodgesWhenItsSenseFeelsDanger()
     {
         Scene.Level();
-        GameObject enemy = Scene.Fighter(new Vector2(-3f, 1f));
-        GameObject dummy = Scene.Fighter(new Vector2(-5f, 1f), go => go.Add<CharacterBrain>("brainData", Dummy(FightScene.Characters)));
+        GameObject enemy = Scene.Fighter(new Vector2(-3f, 0.3f));
+        GameObject dummy = Scene.Fighter(new Vector2(-5f, 0.3f), go => go.Add<CharacterBrain>("brainData", Dummy(FightScene.Characters)));
         Animator animator = dummy.GetComponent<Animator>();
         Host.Run(1.2f);
 
@@ -41,14 +41,14 @@ public class BrainTests
     public void RandumbBrainActsAtRandomAndGoesToPositions()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-5f, 1f), go => go.Add<CharacterBrain>("brainData", Build.Asset<RandumbSO>("actionDelay", 0.2f)));
+        GameObject fighter = Scene.Fighter(new Vector2(-5f, 0.3f), go => go.Add<CharacterBrain>("brainData", Build.Asset<RandumbSO>("actionDelay", 0.2f)));
         Host.Run(6f);
         Animator animator = fighter.GetComponent<Animator>();
         Assert.Contains(new[] { "Jump", "Roll", "Punch", "Kick", "AirDash", "AirPunch", "AirKick", "Stomp" }, animator.GetBool);
 
-        GameObject walker = Scene.Fighter(new Vector2(5f, 1f));
+        GameObject walker = Scene.Fighter(new Vector2(5f, 0.3f));
         Host.Frame();
-        AIActions.GoToPosition(walker.GetComponent<MovementV3>(), new Vector2(-5f, 1f));
+        AIActions.GoToPosition(walker.GetComponent<MovementV3>(), new Vector2(-5f, 0.3f));
         Host.Run(1f);
         Assert.True(walker.transform.position.x < 4f);
         Assert.Equal(-1f, walker.transform.localScale.x);
@@ -58,7 +58,7 @@ public class BrainTests
     public void CharacterBrainMemorizesRemembersAndForgets()
     {
         Scene.Level();
-        CharacterBrain brain = Scene.Fighter(new Vector2(-5f, 1f), go => go.Add<CharacterBrain>()).GetComponent<CharacterBrain>();
+        CharacterBrain brain = Scene.Fighter(new Vector2(-5f, 0.3f), go => go.Add<CharacterBrain>()).GetComponent<CharacterBrain>();
         Host.Frame();
 
         Assert.Equal(0f, brain.Remember<float>("lastTime"));
@@ -72,8 +72,8 @@ public class BrainTests
     public void HardCodedBotGoesForAWeaponWhileUnarmedThenAttacksTheEnemy()
     {
         Scene.Level();
-        GameObject enemy = Scene.Fighter(new Vector2(5f, 1f));
-        GameObject bot = Scene.Fighter(new Vector2(-6f, 1f), go => go.Add<HardCoded>());
+        GameObject enemy = Scene.Fighter(new Vector2(5f, 0.3f));
+        GameObject bot = Scene.Fighter(new Vector2(-6f, 0.3f), go => go.Add<HardCoded>());
         Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-3f, 0.2f), Quaternion.identity);
         Host.Run(3f);
         Assert.True(bot.GetComponent<Combat>().HasWeapon());
@@ -90,8 +90,8 @@ public class BrainTests
     public void HardCodedBotDucksWhenAnAttackerFacesItInRange()
     {
         Scene.Level();
-        GameObject attacker = Scene.Fighter(new Vector2(-6f, 1f));
-        GameObject bot = Scene.Fighter(new Vector2(-4.35f, 1f), go => go.Add<HardCoded>());
+        GameObject attacker = Scene.Fighter(new Vector2(-6f, 0.3f));
+        GameObject bot = Scene.Fighter(new Vector2(-4.35f, 0.3f), go => go.Add<HardCoded>());
         Host.Frame();
 
         attacker.GetComponent<Combat>().SignalAttackStart();

@@ -32,7 +32,7 @@ public class FightTests
     public void KeyboardMovesTurnsJumpsAndAttacks()
     {
         Scene.Level();
-        GameObject player = Scene.KeyboardFighter(new Vector2(-4f, 1f));
+        GameObject player = Scene.KeyboardFighter(new Vector2(-4f, 0.3f));
         Animator animator = player.GetComponent<Animator>();
         Host.Run(0.5f);
 
@@ -66,7 +66,7 @@ public class FightTests
     {
         Scene.Level();
         PlayerInputSO input = Build.Asset<PlayerInputSO>("left", "a", "right", "d", "jump", "w", "duck", "s", "punch", "j", "kick", "k", "drop", "q");
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f), go => go.Add<CharacterBrain>("brainData", input));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f), go => go.Add<CharacterBrain>("brainData", input));
         Host.Run(0.5f);
 
         Scene.Hold("a", 0.5f);
@@ -80,7 +80,7 @@ public class FightTests
     public void GroundAbilitiesNeedTheGroundAndAirAbilitiesTheAir()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Combat combat = fighter.GetComponent<Combat>();
         MovementV3 movement = fighter.GetComponent<MovementV3>();
         Animator animator = fighter.GetComponent<Animator>();
@@ -106,7 +106,7 @@ public class FightTests
     public void PunchBlocksOtherAttacksUntilItsCooldownEnds()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Combat combat = fighter.GetComponent<Combat>();
         CharacterState state = fighter.GetComponent<CharacterState>();
         Punch punch = fighter.GetComponent<Punch>();
@@ -129,7 +129,7 @@ public class FightTests
     public void JumpHasTwoChargesAndTheAirJumpCostsEnergy()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         MovementV3 movement = fighter.GetComponent<MovementV3>();
         Jump jump = fighter.GetComponent<Jump>();
         Energy energy = fighter.GetComponent<Energy>();
@@ -152,7 +152,7 @@ public class FightTests
     public void RollCostsEnergyAndLocksAttacksWhileStompLocksUntilLanding()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         CharacterState state = fighter.GetComponent<CharacterState>();
         Energy energy = fighter.GetComponent<Energy>();
         Host.Run(1f);
@@ -178,8 +178,8 @@ public class FightTests
     public void LimbsHitAnotherCharactersHitBoxWithDamageAndKnockback()
     {
         Scene.Level();
-        GameObject attacker = Scene.Fighter(new Vector2(0f, 1f));
-        GameObject target = Scene.Fighter(new Vector2(1.4f, 1f));
+        GameObject attacker = Scene.Fighter(new Vector2(0f, 0.3f));
+        GameObject target = Scene.Fighter(new Vector2(1.4f, 0.3f));
         Host.Frame();
 
         Assert.Equal(100f - 2 * attacker.GetComponent<Combat>().Damage, target.GetComponent<Health>().CurrentHP);
@@ -191,22 +191,22 @@ public class FightTests
     public void ALimbFromBelowKnocksTheWeaponOffAndStunsButNotAnInvulnerableTarget()
     {
         Scene.Level();
-        GameObject attacker = Scene.Fighter(new Vector2(-5f, 1f));
-        GameObject target = Scene.Fighter(new Vector2(4f, 1f));
-        GameObject cannon = Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 1f), Quaternion.identity);
+        GameObject attacker = Scene.Fighter(new Vector2(-5f, 0.3f));
+        GameObject target = Scene.Fighter(new Vector2(4f, 0.3f));
+        GameObject cannon = Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 0.3f), Quaternion.identity);
         Host.Run(0.2f);
         Assert.True(target.GetComponent<Combat>().HasWeapon());
 
         target.GetComponent<Health>().IsInvulPowerUp.ChangeBool(true, 1f, Time.time);
-        target.transform.position = new Vector2(-3.6f, 2f);
+        target.transform.position = new Vector2(-3.6f, 1.3f);
         Host.Frame();
         Assert.Equal(100f, target.GetComponent<Health>().CurrentHP);
         Assert.True(target.GetComponent<Combat>().HasWeapon());
 
         target.GetComponent<Health>().IsInvulPowerUp.ChangeBool(false, 0f, Time.time);
-        target.transform.position = new Vector2(0f, 2f);
+        target.transform.position = new Vector2(0f, 1.3f);
         Host.Frame();
-        target.transform.position = new Vector2(-3.6f, 2f);
+        target.transform.position = new Vector2(-3.6f, 1.3f);
         Host.Frame();
         Assert.Equal(85f, target.GetComponent<Health>().CurrentHP);
         Assert.False(target.GetComponent<Combat>().HasWeapon());
@@ -218,7 +218,7 @@ public class FightTests
     public void AKnockOutRespawnsWithFullHealthAndALifeLessUntilNoLivesAreLeft()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Health health = fighter.GetComponent<Health>();
         Host.Frame();
 
@@ -232,7 +232,7 @@ public class FightTests
         Assert.Equal(100f, health.CurrentHP);
         Assert.Equal(2, health.CurrentLives);
         Assert.Equal(0f, fighter.transform.position.x, 2);
-        Assert.Equal(4f, fighter.transform.position.y, 0);
+        Assert.Equal(3.3f, fighter.transform.position.y, 1);
 
         bool gameOver = false;
         health.OnGOEvent += () => gameOver = true;
@@ -246,7 +246,7 @@ public class FightTests
     public void EnergyRegeneratesAfterTheDelayAtTheRate()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Energy energy = fighter.GetComponent<Energy>();
         Host.Run(1f);
 
@@ -262,12 +262,12 @@ public class FightTests
     public void HealthBarFollowsItsOwnerShowsHealthEnergyAndLivesAndGoesWithIt()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         HealthBar bar = GameObject.FindGameObjectsWithTag("Untagged").Select(go => go.GetComponent<HealthBar>()).Single(b => b != null);
         Host.Run(1f);
         Assert.Null(bar.transform.parent);
         Assert.Equal(fighter.transform.position.x, bar.transform.position.x, 3);
-        Assert.Equal(fighter.transform.position.y + 1.5f, bar.transform.position.y, 3);
+        Assert.Equal(fighter.transform.position.y + 2.2f, bar.transform.position.y, 3);
 
         fighter.GetComponent<Health>().AddToHP(-50f);
         fighter.GetComponent<MovementV3>().Roll();

@@ -8,11 +8,11 @@ public class ItemTests
     public void LeavingTheSafeZoneKnocksOutWhileLivesLastElseDestroys()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Health health = fighter.GetComponent<Health>();
         Host.Frame();
 
-        fighter.transform.position = new Vector2(-20f, 1f);
+        fighter.transform.position = new Vector2(-20f, 0.3f);
         Host.Frame();
         Assert.True(health.KO);
         Assert.Equal(0f, health.CurrentHP);
@@ -20,7 +20,7 @@ public class ItemTests
         Host.Run(2.1f);
         Assert.False(health.KO);
         health.AddToLives(-9);
-        fighter.transform.position = new Vector2(-20f, 1f);
+        fighter.transform.position = new Vector2(-20f, 0.3f);
         Host.Frame();
         Assert.True(fighter == null);
     }
@@ -29,7 +29,7 @@ public class ItemTests
     public void OneWayPlatformLetsACharacterJumpThroughFromBelowAndLandOnIt()
     {
         Scene.Level();
-        GameObject fighter = Scene.Fighter(new Vector2(0f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(0f, 0.3f));
         Collider2D platform = GameObject.FindGameObjectsWithTag("Platform")[0].GetComponent<Collider2D>();
         Host.Frame();
         Assert.True(Physics2D.GetIgnoreCollision(platform, fighter.GetComponent<Collider2D>()));
@@ -37,7 +37,7 @@ public class ItemTests
         fighter.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 9f);
         Host.Run(2f);
         Assert.False(Physics2D.GetIgnoreCollision(platform, fighter.GetComponent<Collider2D>()));
-        Assert.Equal(4f, fighter.transform.position.y, 2);
+        Assert.Equal(3.3f, fighter.transform.position.y, 2);
     }
 
     [Fact]
@@ -47,7 +47,7 @@ public class ItemTests
         GameObject cannon = FightScene.Cannon(Scene.Data);
         BoolSO on = Build.Asset<BoolSO>("value", false);
         FightScene.Spawner(FightScene.Crate(Scene.Data, cannon), on, 1f);
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Host.Run(1.5f);
         Assert.Empty(Scene.Data.CrateList);
 
@@ -74,7 +74,7 @@ public class ItemTests
     public void AnUntouchedCrateExpires()
     {
         Scene.Level();
-        GameObject crate = Object.Instantiate(FightScene.Crate(Scene.Data, FightScene.Cannon(Scene.Data)), new Vector2(5f, 1f), Quaternion.identity);
+        GameObject crate = Object.Instantiate(FightScene.Crate(Scene.Data, FightScene.Cannon(Scene.Data)), new Vector2(5f, 0.3f), Quaternion.identity);
         Host.Run(7.1f);
         Assert.True(crate.GetComponent<Animator>().GetBool("Expired"));
         Host.Run(5f);
@@ -85,12 +85,12 @@ public class ItemTests
     public void AWeaponIsDroppedPickedAgainAndDestroyedWhenEmpty()
     {
         Scene.Level();
-        GameObject first = Scene.Fighter(new Vector2(-4f, 1f));
-        GameObject second = Scene.Fighter(new Vector2(4f, 1f));
+        GameObject first = Scene.Fighter(new Vector2(-4f, 0.3f));
+        GameObject second = Scene.Fighter(new Vector2(4f, 0.3f));
         Weapon cannon = Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-6f, 0.2f), Quaternion.identity).GetComponent<Weapon>();
         Assert.Contains(cannon, Scene.Data.WeaponList);
 
-        first.transform.position = new Vector2(-6f, 1f);
+        first.transform.position = new Vector2(-6f, 0.3f);
         Host.Frame();
         Combat combat = first.GetComponent<Combat>();
         Assert.True(combat.HasWeapon());
@@ -105,7 +105,8 @@ public class ItemTests
         Assert.Contains(cannon, Scene.Data.WeaponList);
         Assert.Equal(0.2f, cannon.transform.position.y, 1);
 
-        second.transform.position = cannon.transform.position + new Vector3(0f, 0.8f);
+        first.transform.position = new Vector2(6f, 0.3f);
+        second.transform.position = cannon.transform.position;
         Host.Frame();
         Combat combat2 = second.GetComponent<Combat>();
         Assert.True(combat2.HasWeapon());
@@ -128,9 +129,9 @@ public class ItemTests
     public void CannonFiresABallThatHurtsAnotherCharacterButNotItsOwner()
     {
         Scene.Level();
-        GameObject shooter = Scene.Fighter(new Vector2(-5f, 1f));
-        GameObject target = Scene.Fighter(new Vector2(-1f, 1f));
-        Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-5f, 1f), Quaternion.identity);
+        GameObject shooter = Scene.Fighter(new Vector2(-5f, 0.3f));
+        GameObject target = Scene.Fighter(new Vector2(-1f, 0.3f));
+        Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-5f, 0.3f), Quaternion.identity);
         Host.Run(1f);
         Combat combat = shooter.GetComponent<Combat>();
         Assert.True(combat.HasWeapon());
@@ -155,8 +156,8 @@ public class ItemTests
     public void BearTrapLaysAChargeThatArmsThenSpringsOnACharacter()
     {
         Scene.Level();
-        GameObject trapper = Scene.Fighter(new Vector2(-5f, 1f));
-        Object.Instantiate(FightScene.BearTrap(Scene.Data), new Vector2(-5f, 1f), Quaternion.identity);
+        GameObject trapper = Scene.Fighter(new Vector2(-5f, 0.3f));
+        Object.Instantiate(FightScene.BearTrap(Scene.Data), new Vector2(-5f, 0.3f), Quaternion.identity);
         Host.Run(1f);
         trapper.GetComponent<Combat>().Punch();
         Host.Frame();

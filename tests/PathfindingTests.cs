@@ -19,7 +19,7 @@ public class PathfindingTests
         Assert.Equal(NodeV4.NodeType.JumpP, grid.WorldPointToNode(new Vector2(0f, 3.25f)).type);
 
         List<NodeV4> path = null;
-        PathRequestManager.RequestPath(new PathRequest(new Vector2(-5f, 1f), new Vector2(0f, 4f), p => path = p));
+        PathRequestManager.RequestPath(new PathRequest(new Vector2(-5f, 0.3f), new Vector2(0f, 4f), p => path = p));
         Assert.Null(path);
         Host.Frame();
 

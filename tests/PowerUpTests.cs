@@ -8,14 +8,14 @@ public class PowerUpTests
     {
         Scene.Level();
         StatusEffectSO[] effects = FightScene.StatusEffects();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         GlobeScript globe = Object.Instantiate(FightScene.Globe(Scene.Data, effects[1]), new Vector2(4f, 0.4f), Quaternion.identity).GetComponent<GlobeScript>();
         fighter.GetComponent<Health>().AddToHP(-50f);
         Host.Frame();
         Assert.Same(effects[1], globe.RandomItem);
         Assert.Contains(globe, Scene.Data.PowerupList);
 
-        fighter.transform.position = new Vector2(4f, 1f);
+        fighter.transform.position = new Vector2(4f, 0.3f);
         Host.Frame();
         Assert.Equal(80f, fighter.GetComponent<Health>().CurrentHP);
         Assert.Empty(Scene.Data.PowerupList);
@@ -31,7 +31,7 @@ public class PowerUpTests
     {
         Scene.Level();
         StatusEffectSO[] effects = FightScene.StatusEffects();
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Health health = fighter.GetComponent<Health>();
         CharacterState state = fighter.GetComponent<CharacterState>();
         Host.Frame();

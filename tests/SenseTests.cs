@@ -10,10 +10,10 @@ public class SenseTests
         foreach (int strategy in new[] { 0, 1, 2 })
         {
             Scene.Level();
-            GameObject enemy = Scene.Fighter(new Vector2(-2.5f, 1f));
+            GameObject enemy = Scene.Fighter(new Vector2(-2.5f, 0.3f));
             float[] genes = new float[3];
             genes[strategy] = 1f;
-            GameObject bot = Scene.Fighter(new Vector2(-5.5f, 1f), go => go.Add<Randsmart>());
+            GameObject bot = Scene.Fighter(new Vector2(-5.5f, 0.3f), go => go.Add<Randsmart>());
             bot.GetComponent<Randsmart>().SetBehavior(genes);
             if (strategy == 2)
             {
@@ -42,8 +42,8 @@ public class SenseTests
     public void SenseFeelsProjectilesAndAttackersFacingItInRange()
     {
         Scene.Level();
-        GameObject attacker = Scene.Fighter(new Vector2(-6f, 1f));
-        Sense sense = Scene.Fighter(new Vector2(-4.35f, 1f)).GetComponent<Sense>();
+        GameObject attacker = Scene.Fighter(new Vector2(-6f, 0.3f));
+        Sense sense = Scene.Fighter(new Vector2(-4.35f, 0.3f)).GetComponent<Sense>();
         Host.Frame();
         Assert.False(sense.InDanger);
 
@@ -55,7 +55,7 @@ public class SenseTests
         Host.Frame();
         Assert.False(sense.InDanger);
 
-        GameObject ball = Build.Inactive("Ball", new Vector2(-2f, 1f), "Projectile", FightScene.Items);
+        GameObject ball = Build.Inactive("Ball", new Vector2(-2f, 0.3f), "Projectile", FightScene.Items);
         ball.Add<CircleCollider2D>("radiusValue", 0.25f, "isTriggerValue", true);
         ball.SetActive(true);
         Host.Frame();
@@ -66,7 +66,7 @@ public class SenseTests
     public void VisionOCListsPlayersWeaponsAndPowerupsByTag()
     {
         Scene.Level();
-        Scene.Fighter(new Vector2(-4f, 1f));
+        Scene.Fighter(new Vector2(-4f, 0.3f));
         Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 0.2f), Quaternion.identity);
         Object.Instantiate(FightScene.Globe(Scene.Data, FightScene.StatusEffects()), new Vector2(6f, 0.4f), Quaternion.identity);
         Host.Run(0.2f);
@@ -80,8 +80,8 @@ public class SenseTests
     public void VisionTWatchesCharactersInItsRadiusThroughItsChildColliderAndRefreshes()
     {
         Scene.Level();
-        GameObject watcher = Scene.Fighter(new Vector2(-6f, 1f), go => go.Add<VisionT>("visionRadius", 4f, "layerMask", (LayerMask)(1 << FightScene.Characters)));
-        GameObject other = Scene.Fighter(new Vector2(-3f, 1f));
+        GameObject watcher = Scene.Fighter(new Vector2(-6f, 0.3f), go => go.Add<VisionT>("visionRadius", 4f, "layerMask", (LayerMask)(1 << FightScene.Characters)));
+        GameObject other = Scene.Fighter(new Vector2(-3f, 0.3f));
         VisionT vision = watcher.GetComponent<VisionT>();
         Host.Run(0.1f);
         Assert.Equal(new List<Object> { other.transform }, vision.WatchList);
@@ -89,7 +89,7 @@ public class SenseTests
         Host.Run(1.5f);
         Assert.Contains(other.transform, vision.WatchList);
 
-        other.transform.position = new Vector2(5f, 1f);
+        other.transform.position = new Vector2(5f, 0.3f);
         Host.Frame();
         Assert.Empty(vision.WatchList);
     }
@@ -101,7 +101,7 @@ public class SenseTests
         GameObject eye = Build.Inactive("Omni", new Vector2(0f, 4f));
         eye.Add<VisionTOmni>("vision", eye.Add<CircleCollider2D>("radiusValue", 20f, "isTriggerValue", true), "refreshRate", 0.5f);
         eye.SetActive(true);
-        GameObject fighter = Scene.Fighter(new Vector2(-4f, 1f));
+        GameObject fighter = Scene.Fighter(new Vector2(-4f, 0.3f));
         Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 0.2f), Quaternion.identity);
         Host.Run(0.1f);
         Assert.Single(VisionTOmni.GetPlayerList());

@@ -33,8 +33,8 @@ public class UtilityTests
     public void UtilityAgent2PicksTheEnemyFollowsItAndPunchesInRange()
     {
         Scene.Level();
-        GameObject enemy = Scene.Fighter(new Vector2(-3f, 1f));
-        GameObject agent = Agent(new Vector2(-7f, 1f));
+        GameObject enemy = Scene.Fighter(new Vector2(-3f, 0.3f));
+        GameObject agent = Agent(new Vector2(-7f, 0.3f));
         Host.Run(3f);
 
         Assert.True(agent.transform.position.x > -4.5f);
@@ -46,8 +46,8 @@ public class UtilityTests
     public void UtilityAgent2TakesAWeaponWhenItScoresHigherThanTheEnemy()
     {
         Scene.Level();
-        Scene.Fighter(new Vector2(5f, 1f));
-        GameObject agent = Agent(new Vector2(-7f, 1f));
+        Scene.Fighter(new Vector2(5f, 0.3f));
+        GameObject agent = Agent(new Vector2(-7f, 0.3f));
         Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-4f, 0.2f), Quaternion.identity);
         Host.Run(2f);
 
@@ -58,8 +58,8 @@ public class UtilityTests
     public void UtilityAgent2DucksWhenAnAttackerFacesItInRange()
     {
         Scene.Level();
-        GameObject attacker = Scene.Fighter(new Vector2(-6f, 1f));
-        GameObject agent = Agent(new Vector2(-4.35f, 1f));
+        GameObject attacker = Scene.Fighter(new Vector2(-6f, 0.3f));
+        GameObject agent = Agent(new Vector2(-4.35f, 0.3f));
         Host.Frame();
 
         attacker.GetComponent<Combat>().SignalAttackStart();
@@ -71,7 +71,7 @@ public class UtilityTests
     public void CrateAndPowerupDecisionsScoreTheBestItemAndFollowIt()
     {
         Scene.Level();
-        GameObject agent = Agent(new Vector2(-7f, 1f));
+        GameObject agent = Agent(new Vector2(-7f, 0.3f));
         StatusEffectSO[] effects = FightScene.StatusEffects();
         GameObject weak = Object.Instantiate(FightScene.Globe(Scene.Data, effects[0]), new Vector2(-4f, 0.4f), Quaternion.identity);
         GameObject strong = Object.Instantiate(FightScene.Globe(Scene.Data, effects[2]), new Vector2(4f, 0.4f), Quaternion.identity);
@@ -98,7 +98,7 @@ public class UtilityTests
     public void ConsiderationCurvesAndCompensation()
     {
         Scene.Level();
-        UtilityAgent2 agent = Agent(new Vector2(-7f, 1f)).GetComponent<UtilityAgent2>();
+        UtilityAgent2 agent = Agent(new Vector2(-7f, 0.3f)).GetComponent<UtilityAgent2>();
         Host.Frame();
         BlackBoard blackBoard = new BlackBoard();
         PlayerInfo self = agent.Self;
@@ -122,8 +122,8 @@ public class UtilityTests
     public void DecisionSelector2ExecutesTheHighestScoringDecision()
     {
         Scene.Level();
-        GameObject enemy = Scene.Fighter(new Vector2(5f, 1f));
-        UtilityAgent2 agent = Agent(new Vector2(-7f, 1f)).GetComponent<UtilityAgent2>();
+        GameObject enemy = Scene.Fighter(new Vector2(5f, 0.3f));
+        UtilityAgent2 agent = Agent(new Vector2(-7f, 0.3f)).GetComponent<UtilityAgent2>();
         Host.Frame();
 
         foreach (int rank in new[] { 0, 1 })
@@ -144,7 +144,7 @@ public class UtilityTests
         Scene.Level();
         DecisionSelector targets = Build.Asset<DecisionSelector>("decisions", new List<Decision> { Build.Asset<TurnDecision>("rank", 1) });
         DecisionSelector actions = Build.Asset<DecisionSelector>("decisions", new List<Decision> { Build.Asset<TargetedAttackDecision>("rank", 2) });
-        GameObject agent = Scene.Fighter(new Vector2(-5f, 1f), go => go.Add<UtilityAgent>("gameData", Scene.Data, "targetSelector", targets, "actionSelector", actions));
+        GameObject agent = Scene.Fighter(new Vector2(-5f, 0.3f), go => go.Add<UtilityAgent>("gameData", Scene.Data, "targetSelector", targets, "actionSelector", actions));
         Host.Run(0.12f);
         Assert.Equal(-1f, agent.transform.localScale.x);
         Assert.False(agent.GetComponent<Animator>().GetBool("Punch"));
@@ -154,7 +154,7 @@ public class UtilityTests
         BlackBoard blackBoard = new BlackBoard();
         TargetedAttackDecision attack = Build.Asset<TargetedAttackDecision>("rank", 2);
         Assert.Equal(0f, attack.ScoreDecision(agent.GetComponent<UtilityAgent>(), blackBoard));
-        blackBoard.Write("targetToFollow", Scene.Fighter(new Vector2(-7f, 1f)).transform);
+        blackBoard.Write("targetToFollow", Scene.Fighter(new Vector2(-7f, 0.3f)).transform);
         Assert.Equal(2f, attack.ScoreDecision(agent.GetComponent<UtilityAgent>(), blackBoard));
         Host.Run(1f);
         attack.Execute(agent.GetComponent<UtilityAgent>(), blackBoard);

@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GridTests
+{
+    // A seeker fighter and a target on the level, with a grid object of the given kind over it.
+    private static GameObject Level(out GameObject seeker, out Transform target, Vector2 goal)
+    {
+        Scene.Level();
+        seeker = Scene.Fighter(new Vector2(-6f, 0.3f));
+        target = Build.Object("Target", goal).transform;
+        return Build.Inactive("Grid", Vector2.zero);
+    }
+
+    [Fact]
+    public void GridAndPathfinderFindAPathOverTheLevel()
+    {
+        GameObject grid = Level(out GameObject seeker, out Transform target, new Vector2(5f, 0.3f));
+        Grid cells = grid.Add<Grid>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "playerTransform", seeker.transform);
+        grid.Add<Pathfinder>("seeker", seeker.transform, "target", target);
+        grid.SetActive(true);
+        Host.Frame();
+
+        Assert.Equal(Node.NodeType.Wall, cells.WorldPointToNode(new Vector2(0f, -0.25f)).type);
+        Assert.Equal(Node.NodeType.Platform, cells.WorldPointToNode(new Vector2(0f, 2.75f)).type);
+        Assert.Same(cells.WorldPointToNode(target.position), cells.path.Last());
+        Assert.DoesNotContain(cells.path, n => n.type == Node.NodeType.Wall);
+    }
+
+    [Fact]
+    public void AstarCellFollowerWalksTheGridV2PathToTheTarget()
+    {
+        GameObject grid = Level(out GameObject seeker, out Transform target, new Vector2(4f, 0.3f));
+        GridV2 cells = grid.Add<GridV2>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "nodeMargin", 0.2f);
+        PathfinderV2 pathfinder = grid.Add<PathfinderV2>("seeker", seeker.transform, "target", target, "vertCost", 1);
+        grid.SetActive(true);
+        seeker.AddComponent<AstarCellFollower>().With("grid", cells, "pathfinder", pathfinder, "target", target);
+        Host.Run(4f);
+
+        Assert.True(Mathf.Abs(seeker.transform.position.x - 4f) < 1f);
+        Assert.Equal(NodeV2.NodeType.EdgeL, cells.WorldPointToNode(new Vector2(-7.9f, 0.25f)).type);
+    }
+
+    [Fact]
+    public void MergedGridV3RunsBothFindPathFormsAndAstarCellFollowerV3FollowsTheKeyedPath()
+    {
+        GameObject grid = Level(out GameObject seeker, out Transform target, new Vector2(4f, 0.3f));
+        GridV3 cells = grid.Add<GridV3>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "orgin", Build.Object("Origin", new Vector2(-10f, -2f)).transform);
+        PathfinderV3 pathfinder = grid.Add<PathfinderV3>("seeker", seeker.transform, "target", target, "vertCost", 1);
+        grid.SetActive(true);
+        seeker.AddComponent<AstarCellFollowerV3>().With("grid", cells, "pathfinder", pathfinder, "target", target);
+        Host.Frame();
+
+        Assert.Equal(NodeV3.NodeType.Air, cells.WorldPointToNode(new Vector2(-6f, 1.25f)).type);
+        Assert.Equal(NodeV3.NodeType.EdgeL, cells.WorldPointToNode(new Vector2(-7.9f, 0.25f)).type);
+        Assert.Equal(cells.WorldPointToNode(seeker.transform.position), Assert.Single(cells.path));
+
+        Host.Press("p");
+        Host.Frame();
+        Host.Release("p");
+        Assert.Same(cells.WorldPointToNode(target.position), cells.path.Last());
+        Host.Run(2f);
+        Assert.True(Mathf.Abs(seeker.transform.position.x - 4f) < 1f);
+    }
+
+    [Fact]
+    public void AstarCellFollowerV4FollowsGridV4PathsAndVAndBStartAndStopTheCoroutine()
+    {
+        GameObject grid = Level(out GameObject seeker, out Transform target, new Vector2(0f, 3.3f));
+        GridV4 cells = grid.Add<GridV4>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "nodeMargin", 0.2f, "orgin", Build.Object("Origin", new Vector2(-10f, -2f)).transform);
+        PathfinderV4 pathfinder = grid.Add<PathfinderV4>("seeker", seeker.transform, "target", target, "vertCost", 1, "simplify", true);
+        grid.SetActive(true);
+        seeker.AddComponent<AstarCellFollowerV4>().With("grid", cells, "pathfinder", pathfinder, "target", target);
+        Host.Run(6f);
+        Assert.True(Mathf.Abs(seeker.transform.position.x) < 2f);
+        Assert.Equal(3.3f, seeker.transform.position.y, 1);
+
+        Host.Press("v");
+        Host.Frame();
+        Host.Release("v");
+        Assert.NotNull(Scene.Field(pathfinder, "someCoroutine"));
+        Host.Press("b");
+        Host.Frame();
+        Host.Release("b");
+        Assert.True(((Coroutine)Scene.Field(pathfinder, "someCoroutine")) != null);
+    }
+
+    [Fact]
+    public void SimplePFWalksTowardsItsTargetAndJumpsWhenItIsAbove()
+    {
+        Scene.Level();
+        Transform target = Build.Object("Target", new Vector2(-2f, 0.3f)).transform;
+        GameObject seeker = Scene.Fighter(new Vector2(-6f, 0.3f), go => go.Add<SimplePF>("rangeL", 1f, "rangeR", 1f, "rangeU", 2f, "rangeD", 2f, "target", target));
+        Host.Run(1f);
+        Assert.True(seeker.transform.position.x > -5f);
+
+        target.position = new Vector2(seeker.transform.position.x, 6f);
+        Host.Run(0.2f);
+        Assert.True(seeker.GetComponent<Animator>().GetBool("Jump"));
+    }
+
+    [Fact]
+    public void NodeFollowerClimbsOntoThePlatformAndDropsOffTheEdge()
+    {
+        Scene.Level();
+        GameObject fighter = Scene.Fighter(new Vector2(-6f, 0.3f));
+        NodeFollower follower = fighter.GetComponent<NodeFollower>();
+        Transform target = Build.Object("Target", new Vector2(0f, 3.3f)).transform;
+        Host.Frame();
+
+        Follow(follower, target, 5f);
+        Assert.True(Mathf.Abs(fighter.transform.position.x) < 2f);
+        Assert.Equal(3.3f, fighter.transform.position.y, 1);
+
+        target.position = new Vector2(-6f, 0.3f);
+        Follow(follower, target, 5f);
+        Assert.True(fighter.transform.position.x < -3f);
+        Assert.Equal(0.3f, fighter.transform.position.y, 1);
+    }
+
+    private static void Follow(NodeFollower follower, Transform target, float seconds)
+    {
+        for (int frame = 0; frame < seconds * 50; frame++)
+        {
+            if (frame % 5 == 0)
+            {
+                follower.RequestPath(target);
+            }
+            follower.FollowPath();
+            Host.Frame();
+        }
+    }
+}
