@@ -132,4 +132,91 @@ public class GridTests
             Host.Frame();
         }
     }
+
+    [Fact]
+    public void PathRequestManagerV5RunsAThreadPerObjectAndNodeFollowerV5FollowsItsPath()
+    {
+        Scene.Level();
+        GameObject manager = Build.Inactive("PathRequestManagerV5", Vector2.zero);
+        PathRequestManagerV5 v5 = manager.Add<PathRequestManagerV5>("gridData", Scene.Grid);
+        manager.SetActive(true);
+        Transform target = Build.Object("Target", new Vector2(4f, 0.3f)).transform;
+        GameObject fighter = Scene.Fighter(new Vector2(-6f, 0.3f), go => go.Add<NodeFollowerV5>("target", target, "timer", 0.5f));
+        Host.Frame();
+
+        List<string> delivered = new List<string>();
+        v5.RequestPath(new Vector2(-6f, 0.3f), new Vector2(-2f, 0.3f), path => delivered.Add("first " + path.Count), 1);
+        v5.RequestPath(new Vector2(-6f, 0.3f), new Vector2(2f, 0.3f), path => delivered.Add("second " + path.Count), 1);
+        v5.RequestPath(new Vector2(6f, 0.3f), new Vector2(2f, 0.3f), path => delivered.Add("other " + path.Count), 2);
+        for (int frame = 0; frame < 200; frame++)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+
+        Assert.Contains("second 16", delivered);
+        Assert.Contains("other 8", delivered);
+        Assert.Equal(delivered.IndexOf("second 16"), delivered.FindLastIndex(d => d.StartsWith("first") || d.StartsWith("second")));
+        Assert.True(fighter.transform.position.x > -2f);
+    }
+
+    [Fact]
+    public void PathfinderV6FindsPathsOnItsOwnThread()
+    {
+        Scene.Level();
+        Host.Frame();
+        PathfinderV6 pathfinder = new PathfinderV6(Scene.Grid, false);
+        List<NodeV4> found = null;
+        PathRequest request = new PathRequest(new Vector2(-6f, 0.3f), new Vector2(6f, 0.3f), path => found = path);
+
+        pathfinder.FindPath(request, result => result.callback(result.path));
+        Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(6f, 0.3f)), found.Last());
+        Assert.DoesNotContain(found, n => n.type == NodeV4.NodeType.Wall);
+
+        found = null;
+        pathfinder.StartThread(request, result => result.callback(result.path));
+        Assert.Equal(PathfinderV6.ThreadStatus.Running, pathfinder.Status);
+        pathfinder.Thread.Join();
+        Assert.Equal(24, found.Count);
+        pathfinder.StopThread();
+        Assert.Equal(PathfinderV6.ThreadStatus.Stopped, pathfinder.Status);
+    }
+
+    [Fact]
+    public void PathfinderNodeSONeverStepsDownIntoAPlatformAndSimplifiesToTheTurns()
+    {
+        Scene.Level();
+        Host.Frame();
+        PathfinderNodeSO pathfinder = Build.Asset<PathfinderNodeSO>("grid", Scene.Grid);
+        List<NodeV4> path = null;
+        pathfinder.FindPath(new PathRequest(new Vector2(0f, 3.3f), new Vector2(0f, 0.3f), p => { }), result => path = result.path);
+        Assert.DoesNotContain(path, n => n.type == NodeV4.NodeType.Platform);
+        Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(0f, 0.3f)), path.Last());
+
+        pathfinder.With("simplify", true).FindPath(new PathRequest(new Vector2(-6f, 0.3f), new Vector2(6f, 0.3f), p => { }), result => path = result.path);
+        Assert.Equal(new[] { -5.25f, 5.75f }, path.Select(n => n.WorldPos.x));
+        Assert.Equal(14 * 2 + 10 * 3, pathfinder.GetDistanceNode(Scene.Grid.WorldPointToNode(Vector2.zero), Scene.Grid.WorldPointToNode(new Vector2(2.5f, 1f))));
+        Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(0f, 4f)), Scene.Grid.WorldPointToNode(new Vector2(-50f, 50f)));
+    }
+
+    [Fact]
+    public void HeapRemovesNodesInOrderOfTheirCost()
+    {
+        int[] costs = { 7, 3, 9, 1, 5, 8, 2, 6, 4 };
+        Heap<NodeV4> heap = new Heap<NodeV4>(costs.Length);
+        foreach (int cost in costs)
+        {
+            heap.AddItem(new NodeV4(Vector2.zero, cost, 0) { gCost = cost });
+        }
+        NodeV4 cheaper = heap.Items.First(n => n.gCost == 6);
+        cheaper.gCost = 0;
+        heap.UpdateItem(cheaper);
+
+        List<int> order = new List<int>();
+        while (heap.ItemCount > 0)
+        {
+            order.Add(heap.RemoveRoot().GridX);
+        }
+        Assert.Equal(new[] { 6, 1, 2, 3, 4, 5, 7, 8, 9 }, order);
+    }
 }
