@@ -78,10 +78,6 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir, Color color)
         {
         }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
     }
 
     public static class Gizmos
