@@ -315,12 +315,13 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider2D> colliders = Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
-            List<Collider2D> statics = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            List<Collider2D> statics = colliders.Where(c => !c.isTrigger && bodies[c] == null).ToList();
             foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
-                Move(body, dt, colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList(), statics);
+                Move(body, dt, colliders.Where(c => !c.isTrigger && bodies[c] == body).ToList(), statics);
             }
-            Triggers(colliders);
+            Triggers(colliders, bodies);
         }
 
         private static void Move(Rigidbody2D body, float dt, List<Collider2D> own, List<Collider2D> statics)
@@ -370,7 +371,7 @@ namespace UnityEngine
             }
         }
 
-        private static void Triggers(List<Collider2D> colliders)
+        private static void Triggers(List<Collider2D> colliders, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -382,8 +383,8 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    Rigidbody2D bodyA = a.attachedRigidbody;
-                    Rigidbody2D bodyB = b.attachedRigidbody;
+                    Rigidbody2D bodyA = bodies[a];
+                    Rigidbody2D bodyB = bodies[b];
                     long key = Key(a, b);
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB || Ignored.Contains(key) || !Live(a) || !Live(b))
                     {
