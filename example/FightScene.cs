@@ -124,12 +124,14 @@ public static class FightScene
         fighter.Child("HitBox", Vector2.zero, "HitBox", Characters).Add<BoxCollider2D>("sizeValue", new Vector2(1f, 2f), "offsetValue", new Vector2(0f, 0.7f), "isTriggerValue", true);
         KnockbackSO knockback = Build.Asset<KnockbackSO>("knockForceAir", new Vector2(2f, 1f), "knockForceGround", new Vector2(2f, 2f));
         AirStunSO airStun = ScriptableObject.CreateInstance<AirStunSO>();
+        Collider2D[] limbs = new Collider2D[2];
         foreach (Vector2 limb in new[] { new Vector2(0.8f, 1f), new Vector2(0.8f, 0.1f) })
         {
             GameObject child = fighter.Child(limb.y > 0.5f ? "Fist" : "Foot", limb, "Untagged", Characters);
-            child.Add<CircleCollider2D>("radiusValue", 0.3f, "isTriggerValue", true);
+            limbs[limb.y > 0.5f ? 0 : 1] = child.Add<CircleCollider2D>("radiusValue", 0.3f, "isTriggerValue", true, "enabledValue", false);
             child.Add<LimbScript>("knockbackData", knockback, "airStunData", airStun);
         }
+        fighter.Add<AttackClips>("fist", limbs[0], "foot", limbs[1]);
 
         SpriteRenderer head = fighter.Child("Head", new Vector2(0f, 1.3f)).Add<SpriteRenderer>();
         SpriteRenderer hat = fighter.Child("Hat", new Vector2(0f, 1.7f)).Add<SpriteRenderer>();
@@ -261,6 +263,53 @@ public static class FightScene
             "spawnArea", spawner.Add<SpriteRenderer>("sizeValue", new Vector2(12f, 1f)));
         spawner.SetActive(true);
         return script;
+    }
+}
+
+// Plays the attack clips' part, as the fighter's Animator does in Unity: an unarmed fighter's Punch or AirPunch
+// trigger brings the fist out, Kick or AirKick the foot, for a short swing between the clips' animation events
+// Combat.SignalAttackStart and SignalAttackEnd. An armed fighter's triggers play the weapon's clips instead.
+public class AttackClips : MonoBehaviour
+{
+    public const float Swing = 0.2f;
+
+    [SerializeField] private Collider2D fist;
+    [SerializeField] private Collider2D foot;
+
+    private Animator animator;
+    private Combat combat;
+    private Collider2D limb;
+    private float swingEnd;
+
+    private void Awake()
+    {
+        animator = GetComponent<Animator>();
+        combat = GetComponent<Combat>();
+    }
+
+    private void Update()
+    {
+        if (limb && Time.time >= swingEnd)
+        {
+            limb.enabled = false;
+            limb = null;
+            combat.SignalAttackEnd();
+        }
+        foreach (string trigger in new[] { "Punch", "AirPunch", "Kick", "AirKick" })
+        {
+            if (!animator.GetBool(trigger))
+            {
+                continue;
+            }
+            animator.SetBool(trigger, false);
+            if (!limb && !combat.HasWeapon())
+            {
+                limb = trigger.EndsWith("Punch") ? fist : foot;
+                limb.enabled = true;
+                swingEnd = Time.time + Swing;
+                combat.SignalAttackStart();
+            }
+        }
     }
 }
 

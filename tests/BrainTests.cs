@@ -19,7 +19,7 @@ public class BrainTests
         Host.Run(3f);
 
         Assert.True(dummy.transform.position.x > -4f);
-        Assert.True(dummy.GetComponent<Animator>().GetBool("Punch"));
+        Assert.True(dummy.GetComponent<Punch>().CastTime > 0f);
         Assert.True(enemy.GetComponent<Health>().CurrentHP < 100f);
         Assert.Same(enemy.transform, dummy.GetComponent<CharacterBrain>().Remember<Collider2D>("enemy").transform.root);
     }
@@ -82,8 +82,7 @@ public class BrainTests
         Object.Destroy(GameObject.FindGameObjectsWithTag("Weapon")[0]);
         Host.Run(5f);
         Assert.True(enemy.GetComponent<Health>().CurrentHP < 100f);
-        Animator animator = bot.GetComponent<Animator>();
-        Assert.True(animator.GetBool("Punch") || animator.GetBool("Kick"));
+        Assert.True(bot.GetComponent<Punch>().CastTime > 0f || bot.GetComponent<Kick>().CastTime > 0f);
     }
 
     [Fact]

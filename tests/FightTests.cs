@@ -33,7 +33,6 @@ public class FightTests
     {
         Scene.Level();
         GameObject player = Scene.KeyboardFighter(new Vector2(-4f, 0.3f));
-        Animator animator = player.GetComponent<Animator>();
         Host.Run(0.5f);
 
         Scene.Hold("d", 0.5f);
@@ -44,10 +43,11 @@ public class FightTests
 
         Host.Run(1f);
         Scene.Hold("j", 0.1f);
-        Assert.True(animator.GetBool("Punch"));
+        Assert.True(player.GetComponent<Punch>().CastTime > 0f);
+        Assert.True(player.GetComponent<Combat>().IsAttacking);
         Host.Run(1f);
         Scene.Hold("k", 0.1f);
-        Assert.True(animator.GetBool("Kick"));
+        Assert.True(player.GetComponent<Kick>().CastTime > 0f);
         Host.Run(1f);
         Host.Press("s");
         Host.Frame();
@@ -58,7 +58,7 @@ public class FightTests
         Scene.Hold("w", 0.1f);
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 0f);
         Scene.Hold("j", 0.05f);
-        Assert.True(animator.GetBool("AirPunch"));
+        Assert.True(player.GetComponent<AirPunch>().CastTime > 0f);
     }
 
     [Fact]
@@ -175,16 +175,23 @@ public class FightTests
     }
 
     [Fact]
-    public void LimbsHitAnotherCharactersHitBoxWithDamageAndKnockback()
+    public void AnAttackSwingsTheLimbToHitAnotherCharactersHitBoxWithDamageAndKnockbackButTouchDoesNot()
     {
         Scene.Level();
         GameObject attacker = Scene.Fighter(new Vector2(0f, 0.3f));
         GameObject target = Scene.Fighter(new Vector2(1.4f, 0.3f));
-        Host.Frame();
+        Combat combat = attacker.GetComponent<Combat>();
+        Host.Run(0.5f);
+        Assert.Equal(100f, target.GetComponent<Health>().CurrentHP);
 
-        Assert.Equal(100f - 2 * attacker.GetComponent<Combat>().Damage, target.GetComponent<Health>().CurrentHP);
+        combat.Punch();
+        Host.Run(0.1f);
+        Assert.True(combat.IsAttacking);
+        Assert.Equal(100f - combat.Damage, target.GetComponent<Health>().CurrentHP);
         Assert.Equal(100f, attacker.GetComponent<Health>().CurrentHP);
         Assert.True(target.GetComponent<Rigidbody2D>().velocity.x > 0f);
+        Host.Run(AttackClips.Swing);
+        Assert.False(combat.IsAttacking);
     }
 
     [Fact]
@@ -194,20 +201,21 @@ public class FightTests
         GameObject attacker = Scene.Fighter(new Vector2(-5f, 0.3f));
         GameObject target = Scene.Fighter(new Vector2(4f, 0.3f));
         GameObject cannon = Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 0.3f), Quaternion.identity);
-        Host.Run(0.2f);
+        Host.Run(0.5f);
         Assert.True(target.GetComponent<Combat>().HasWeapon());
 
         target.GetComponent<Health>().IsInvulPowerUp.ChangeBool(true, 1f, Time.time);
         target.transform.position = new Vector2(-3.6f, 1.3f);
-        Host.Frame();
+        attacker.GetComponent<Combat>().Punch();
+        Host.Run(0.1f);
         Assert.Equal(100f, target.GetComponent<Health>().CurrentHP);
         Assert.True(target.GetComponent<Combat>().HasWeapon());
 
+        Host.Run(0.5f);
         target.GetComponent<Health>().IsInvulPowerUp.ChangeBool(false, 0f, Time.time);
-        target.transform.position = new Vector2(0f, 1.3f);
-        Host.Frame();
         target.transform.position = new Vector2(-3.6f, 1.3f);
-        Host.Frame();
+        attacker.GetComponent<Combat>().Punch();
+        Host.Run(0.1f);
         Assert.Equal(85f, target.GetComponent<Health>().CurrentHP);
         Assert.False(target.GetComponent<Combat>().HasWeapon());
         Assert.True(target.GetComponent<Animator>().GetBool("Stunned"));

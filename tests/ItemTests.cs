@@ -82,7 +82,7 @@ public class ItemTests
     }
 
     [Fact]
-    public void AWeaponIsDroppedPickedAgainAndDestroyedWhenEmpty()
+    public void AWeaponIsDroppedPickedAgainByAnotherWithItsChargesAndDestroyedWhenEmpty()
     {
         Scene.Level();
         GameObject first = Scene.Fighter(new Vector2(-4f, 0.3f));
@@ -97,8 +97,10 @@ public class ItemTests
         Assert.DoesNotContain(cannon, Scene.Data.WeaponList);
         Assert.Equal("CannonOverride", first.GetComponent<Animator>().runtimeAnimatorController.name);
 
+        combat.Punch();
+        Host.Run(0.6f);
         combat.DropWeapon();
-        Host.Run(1.5f);
+        Host.Run(0.8f);
         Assert.False(combat.HasWeapon());
         Assert.Equal(1.6f, combat.AttackRange);
         Assert.Equal("Fighter", first.GetComponent<Animator>().runtimeAnimatorController.name);
@@ -110,7 +112,8 @@ public class ItemTests
         Host.Frame();
         Combat combat2 = second.GetComponent<Combat>();
         Assert.True(combat2.HasWeapon());
-        for (int i = 0; i < 3; i++)
+        Assert.Equal(2f, combat2.GetWeaponCharges());
+        for (int i = 0; i < 2; i++)
         {
             combat2.Punch();
             Host.Run(0.6f);

@@ -19,16 +19,17 @@ public class SenseTests
             {
                 Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(-7f, 0.2f), Quaternion.identity);
             }
-            Host.Run(strategy == 1 ? 0.5f : 3f);
+            Host.Run(3f);
 
             if (strategy == 0)
             {
                 Assert.True(enemy.GetComponent<Health>().CurrentHP < 100f);
-                Assert.True(bot.GetComponent<Animator>().GetBool("Punch") || bot.GetComponent<Animator>().GetBool("Kick"));
+                Assert.True(bot.GetComponent<Punch>().CastTime > 0f || bot.GetComponent<Kick>().CastTime > 0f);
             }
             else if (strategy == 1)
             {
-                Assert.True(bot.transform.position.x < -5.7f);
+                Assert.True(bot.transform.position.x < -5.6f && bot.transform.position.x > -8f);
+                Assert.Equal(1f, bot.transform.localScale.x);
                 Assert.Equal(100f, enemy.GetComponent<Health>().CurrentHP);
             }
             else

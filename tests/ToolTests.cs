@@ -89,7 +89,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void ParticleCollisionsPlayAClipAtEachIntersection()
+    public void ParticleCollisionsPlayAClipAtEachIntersectionOnce()
     {
         FightScene.Reset();
         GameObject particles = Build.Inactive("Particles", Vector2.zero);
@@ -101,6 +101,8 @@ public class ToolTests
 
         Host.ParticleCollision(system, wall, new Vector3(1f, 2f));
         Assert.Equal("Splash", Assert.Single(AudioSource.PlayedAtPoint).name);
+        Host.ParticleCollision(system, wall, new Vector3(3f, 2f));
+        Assert.Equal(2, AudioSource.PlayedAtPoint.Count);
     }
 
     [Fact]

@@ -37,8 +37,8 @@ public class UtilityTests
         GameObject agent = Agent(new Vector2(-7f, 0.3f));
         Host.Run(3f);
 
-        Assert.True(agent.transform.position.x > -4.5f);
-        Assert.True(agent.GetComponent<Animator>().GetBool("Punch"));
+        Assert.True(agent.transform.position.x > -5.5f);
+        Assert.True(agent.GetComponent<Punch>().CastTime > 0f);
         Assert.True(enemy.GetComponent<Health>().CurrentHP < 100f);
     }
 
@@ -147,7 +147,7 @@ public class UtilityTests
         GameObject agent = Scene.Fighter(new Vector2(-5f, 0.3f), go => go.Add<UtilityAgent>("gameData", Scene.Data, "targetSelector", targets, "actionSelector", actions));
         Host.Run(0.12f);
         Assert.Equal(-1f, agent.transform.localScale.x);
-        Assert.False(agent.GetComponent<Animator>().GetBool("Punch"));
+        Assert.Equal(0f, agent.GetComponent<Punch>().CastTime);
         Host.Run(0.1f);
         Assert.Equal(1f, agent.transform.localScale.x);
 

@@ -15,6 +15,7 @@ public abstract class Weapon : MonoBehaviour
     private Rigidbody2D rb2D;
     private Collider2D pickupCollider;
     private float dropTime = -1f;
+    private GameObject dropper;
 
     public WeaponSO Data => baseData;
     public float LastAttack { get; protected set; }
@@ -70,7 +71,7 @@ public abstract class Weapon : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collector)
     {
         //A free weapon is picked by the first unarmed character that touches it, not again at once by the one that dropped it
-        if (Owner || Time.time < dropTime + 1f || collector.gameObject.layer != LayerMask.NameToLayer("Characters") || !collector.CompareTag("HitBox")
+        if (Owner || (Time.time < dropTime + 1f && collector.transform.root.gameObject == dropper) || collector.gameObject.layer != LayerMask.NameToLayer("Characters") || !collector.CompareTag("HitBox")
             || collector.transform.root.GetComponent<Combat>().HasWeapon())
         {
             return;
@@ -90,7 +91,6 @@ public abstract class Weapon : MonoBehaviour
         ownerAnimator = character.GetComponent<Animator>();
         ownerAnimator.runtimeAnimatorController = baseData.OverrideAnimator;
         Owner = character.gameObject;
-        CurrentCharges = baseData.WeaponCharges;
         gameData.WeaponList.Remove(this);
 
         rb2D.isKinematic = true;
@@ -110,6 +110,7 @@ public abstract class Weapon : MonoBehaviour
         ownerCombat = null;
         ownerState = null;
         ownerAnimator = null;
+        dropper = Owner;
         Owner = null;
         gameData.WeaponList.Add(this);
 

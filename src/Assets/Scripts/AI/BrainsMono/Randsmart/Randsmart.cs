@@ -110,9 +110,13 @@ public class Randsmart : MonoBehaviour
                 movement.Jump();
             }
         }
-        else if (enemy)
+        else if (enemy && Mathf.Abs(enemy.transform.position.x - transform.position.x) < 2f * combat.AttackRange)
         {
             movement.MoveLR((int)Mathf.Sign(transform.position.x - enemy.transform.position.x));
+        }
+        else if (enemy && (int)Mathf.Sign(enemy.transform.position.x - transform.position.x) != transform.localScale.x)
+        {
+            movement.Turn();
         }
     }
 
