@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,7 +26,7 @@ public class ArenaTests
     }
 
     // The arenas write their history under the current directory, as Unity's editor does under the project.
-    private static string[] RunInFolder(System.Func<bool> run, string file, out bool quit)
+    private static string[] RunInFolder(System.Func<bool> run, out bool quit, params string[] files)
     {
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         string previous = Directory.GetCurrentDirectory();
@@ -33,7 +35,7 @@ public class ArenaTests
         try
         {
             quit = run();
-            return File.ReadAllLines(Path.Combine(folder, file));
+            return files.SelectMany(file => File.ReadAllLines(Path.Combine(folder, file))).ToArray();
         }
         finally
         {
@@ -54,6 +56,17 @@ public class ArenaTests
             "redSpot", Build.Object("Red", new Vector2(4f, 0.3f)).transform, "crateSpawner", spawners[0], "globeSpawner", spawners[1], "population", 4, "generations", 2,
             "mutationChance", 0.5f, "bestPercentile", 0.25f, "bestOf", 1, "matchTime", 1f);
         arena.Add<ArenaUI>("arena", script, "genNr", texts[0], "blueStats", texts[1], "redStats", texts[2], "timer", texts[3]);
+        List<string> fights = new List<string>();
+        int mostPlayers = 0;
+        script.UpdateArenaUI += (match, blue, red, timeLeft) =>
+        {
+            string fight = match[0] + ":" + match[1] + "v" + match[2];
+            if (fights.LastOrDefault() != fight)
+            {
+                fights.Add(fight);
+            }
+            mostPlayers = System.Math.Max(mostPlayers, Scene.Data.PlayerList.Count);
+        };
 
         string[] history = RunInFolder(() =>
         {
@@ -65,14 +78,18 @@ public class ArenaTests
             Assert.Equal("ID: 0 W: 0 L: 0", texts[1].text);
             Assert.Equal("ID: 1 W: 0 L: 0", texts[2].text);
             Assert.Equal("-1", texts[3].text);
+            // A game over a second before the match timer runs out: the match is scored once, and the next one starts once.
+            Scene.Data.PlayerList[0].Health.AddToHP(-1000f);
             Host.Run(3f);
-            Assert.StartsWith("ID: 0 W: ", texts[1].text);
-            Assert.NotEqual("ID: 0 W: 0 L: 0", texts[1].text);
-            Assert.EndsWith(" W: 0 L: 0", texts[2].text);
+            Assert.Equal("ID: 0 W: 0 L: 1", texts[1].text);
+            Assert.Equal("ID: 2 W: 0 L: 0", texts[2].text);
             return Host.Run(400f);
-        }, "Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\ArenaHistory.txt", out bool quit);
+        }, out bool quit, "Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\ArenaHistory.txt");
 
         Assert.True(quit);
+        Assert.Equal(2, mostPlayers);
+        IEnumerable<int> genomes = Enumerable.Range(0, 4);
+        Assert.Equal(Enumerable.Range(0, 2).SelectMany(gen => genomes.SelectMany(i => genomes.Where(j => j != i).Select(j => gen + ":" + i + "v" + j))), fights.Take(24));
         Assert.Equal(new[] { "Generation: 1", "Generation: 2", "Generation: 2", "Generation: 3" }, history.Where(l => l.StartsWith("Generation")));
         Assert.Equal(16, history.Count(l => l.StartsWith("aggresive: ") && l.Contains(" win%: ")));
     }
@@ -98,11 +115,13 @@ public class ArenaTests
             Assert.NotNull(Scene.Data.PlayerList.Single(p => p.GetComponent<HardCoded>() != null));
             Assert.Equal("ID: 0 W: 0 L: 0", texts[1].text);
             return Host.Run(200f);
-        }, "Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\GeneticArenaV2\\BestV2.txt", out bool quit);
+        }, out bool quit, "Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\GeneticArenaV2\\BestV2.txt", "Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\GeneticArenaV2\\ArenaHistoryV2.txt");
 
         Assert.True(quit);
         Assert.StartsWith("Date: ", best[0]);
         Assert.Contains("Generations : 2 Population: 4", best[0]);
-        Assert.StartsWith("BestGenes: Aggresive: ", best[1]);
+        // The best genes are those of the last generation's best ranked genome, with its score.
+        Match top = Regex.Match(best.Last(line => line.Contains(" rank: 4 ")), "aggresive: (.+) defensive: (.+) greedy: (.+) win: (.+) loss: (.+) rank: 4 win%: (.+)% ");
+        Assert.Equal(string.Format("BestGenes: Aggresive: {0} Defensive: {1} Greedy: {2} Win: {3} Loss: {4} Win% {5}", top.Groups.Cast<Group>().Skip(1).Select(g => g.Value).ToArray()), best[1]);
     }
 }

@@ -56,6 +56,7 @@ public class GridTests
         Assert.Equal(NodeV3.NodeType.Air, cells.WorldPointToNode(new Vector2(-6f, 1.25f)).type);
         Assert.Equal(NodeV3.NodeType.EdgeL, cells.WorldPointToNode(new Vector2(-7.9f, 0.25f)).type);
         Assert.Equal(cells.WorldPointToNode(seeker.transform.position), Assert.Single(cells.path));
+        Assert.Same(cells.WorldPointToNode(new Vector2(9.9f, 0.1f)), cells.WorldPointToNode(new Vector2(30f, 0f)));
 
         Host.Press("p");
         Host.Frame();
@@ -137,26 +138,32 @@ public class GridTests
     public void PathRequestManagerV5RunsAThreadPerObjectAndNodeFollowerV5FollowsItsPath()
     {
         Scene.Level();
+        // A wide grid, so that searches across it run for a while: one is aborted while running, two overlap.
+        GridSO grid = Build.Asset<GridSO>("gridWorldSize", new Vector2(100f, 100f), "orgin", new Vector2(-50f, -50f), "nodeDiameter", 0.5f, "nodeMargin", 0.3f);
+        Build.Object("WidePathRequestManager", Vector2.zero).Add<PathRequestManager>("pathFinder", Build.Asset<PathfinderNodeSO>("grid", grid));
         GameObject manager = Build.Inactive("PathRequestManagerV5", Vector2.zero);
-        PathRequestManagerV5 v5 = manager.Add<PathRequestManagerV5>("gridData", Scene.Grid);
+        PathRequestManagerV5 v5 = manager.Add<PathRequestManagerV5>("gridData", grid);
         manager.SetActive(true);
         Transform target = Build.Object("Target", new Vector2(4f, 0.3f)).transform;
         GameObject fighter = Scene.Fighter(new Vector2(-6f, 0.3f), go => go.Add<NodeFollowerV5>("target", target, "timer", 0.5f));
         Host.Frame();
 
         List<string> delivered = new List<string>();
-        v5.RequestPath(new Vector2(-6f, 0.3f), new Vector2(-2f, 0.3f), path => delivered.Add("first " + path.Count), 1);
+        v5.RequestPath(new Vector2(-45f, 45f), new Vector2(45f, -45f), path => delivered.Add("first " + path.Count), 1);
+        Host.Frame();
+        System.Threading.Thread.Sleep(50);
         v5.RequestPath(new Vector2(-6f, 0.3f), new Vector2(2f, 0.3f), path => delivered.Add("second " + path.Count), 1);
-        v5.RequestPath(new Vector2(6f, 0.3f), new Vector2(2f, 0.3f), path => delivered.Add("other " + path.Count), 2);
-        for (int frame = 0; frame < 200; frame++)
+        v5.RequestPath(new Vector2(45f, 45f), new Vector2(-45f, -45f), path => delivered.Add("other " + path.Count), 2);
+        v5.RequestPath(new Vector2(-45f, 45f), new Vector2(45f, -45f), path => delivered.Add("at once " + path.Count), 3);
+        for (int frame = 0; frame < 300; frame++)
         {
             Host.Frame();
             System.Threading.Thread.Sleep(5);
         }
 
-        Assert.Contains("second 16", delivered);
-        Assert.Contains("other 8", delivered);
-        Assert.Equal(delivered.IndexOf("second 16"), delivered.FindLastIndex(d => d.StartsWith("first") || d.StartsWith("second")));
+        Assert.Equal(new[] { "second 16" }, delivered.Where(d => d.StartsWith("first") || d.StartsWith("second")));
+        Assert.Contains("other 196", delivered);
+        Assert.Contains("at once 195", delivered);
         Assert.True(fighter.transform.position.x > -2f);
     }
 
@@ -180,12 +187,18 @@ public class GridTests
         Assert.Equal(24, found.Count);
         pathfinder.StopThread();
         Assert.Equal(PathfinderV6.ThreadStatus.Stopped, pathfinder.Status);
+        found = null;
+        pathfinder.FindPath(request, result => result.callback(result.path));
+        Assert.Null(found);
     }
 
     [Fact]
-    public void PathfinderNodeSONeverStepsDownIntoAPlatformAndSimplifiesToTheTurns()
+    public void PathfinderNodeSONeverStepsDownIntoAPlatformSimplifiesToTheTurnsAndGivesNoPathIntoACage()
     {
         Scene.Level();
+        // Blocks at both ends of the gap under the floor close it into a cage.
+        Build.Solid("CageL", new Vector2(-8.5f, -1f), new Vector2(1f, 2f), "Wall").SetActive(true);
+        Build.Solid("CageR", new Vector2(8.5f, -1f), new Vector2(1f, 2f), "Wall").SetActive(true);
         Host.Frame();
         PathfinderNodeSO pathfinder = Build.Asset<PathfinderNodeSO>("grid", Scene.Grid);
         List<NodeV4> path = null;
@@ -197,6 +210,11 @@ public class GridTests
         Assert.Equal(new[] { -5.25f, 5.75f }, path.Select(n => n.WorldPos.x));
         Assert.Equal(14 * 2 + 10 * 3, pathfinder.GetDistanceNode(Scene.Grid.WorldPointToNode(Vector2.zero), Scene.Grid.WorldPointToNode(new Vector2(2.5f, 1f))));
         Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(0f, 4f)), Scene.Grid.WorldPointToNode(new Vector2(-50f, 50f)));
+
+        path = null;
+        pathfinder.FindPath(new PathRequest(new Vector2(-6f, 0.3f), new Vector2(0f, -1.75f), p => { }), result => path = result.path);
+        Assert.Equal(NodeV4.NodeType.None, Scene.Grid.WorldPointToNode(new Vector2(0f, -1.75f)).type);
+        Assert.Null(path);
     }
 
     [Fact]

@@ -185,6 +185,10 @@ public class GridV3 : MonoBehaviour
         int x = Mathf.FloorToInt((worldPos - (Vector2)orgin.position).x / nodeDiameter);
         int y = Mathf.FloorToInt((worldPos - (Vector2)orgin.position).y / nodeDiameter);
 
+        // clamp to the grid bounds
+        x = Mathf.Clamp(x, 0, gridRow - 1);
+        y = Mathf.Clamp(y, 0, gridColl - 1);
+
         return grid[x, y];
     }
 

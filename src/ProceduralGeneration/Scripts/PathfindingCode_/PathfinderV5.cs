@@ -29,7 +29,11 @@ public class PathfinderV5
 
     public void CallFindPath()
     {
-        pathFound = FindPath(startPos, endPos);
+        // The search writes gCost, hCost and parent on the shared grid's nodes: one search at a time.
+        lock (grid)
+        {
+            pathFound = FindPath(startPos, endPos);
+        }
         jobDone = true;
     }
 

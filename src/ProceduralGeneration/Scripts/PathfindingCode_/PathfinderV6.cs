@@ -90,6 +90,10 @@ public class PathfinderV6
                 }
             }
         }
+        if (!closedSet.Contains(endNode))
+        {
+            return;
+        }
         callback(new PathResult(BackTrack(startNode, endNode), request.callback));
     }
 

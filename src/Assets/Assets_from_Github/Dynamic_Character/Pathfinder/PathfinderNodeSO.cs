@@ -77,6 +77,7 @@ public class PathfinderNodeSO : ScriptableObject
             }
         }
 
+        if (!closedSet.Contains(endNode)) return;       //Goal not reached: no path
         callback(new PathResult(BackTrack(startNode, endNode), request.callback));
 
     }

@@ -36,21 +36,15 @@ public class GeneticArena : MonoBehaviour
 
     private void ProcessNextFight()
     {
-        if (matchTimer != null)
+        if (bestOfCount == bestOf)
         {
-            StopCoroutine(matchTimer);
-            matchTimer = null;
+            ind2++;
+            bestOfCount = 0;
         }
 
         if (ind1 == ind2)
         {
             ind2++;
-        }
-
-        if (bestOfCount == bestOf)
-        {
-            ind2++;
-            bestOfCount = 0;
         }
 
         if (ind2 >= population)
@@ -63,7 +57,7 @@ public class GeneticArena : MonoBehaviour
         {
             ProcessPopulation();
             ind1 = 0;
-            ind2 = 0;
+            ind2 = 1;
         }
 
         if (genCount == generations)
@@ -140,6 +134,12 @@ public class GeneticArena : MonoBehaviour
 
     private void ResetArena()
     {
+        if (matchTimer != null)
+        {
+            StopCoroutine(matchTimer);
+            matchTimer = null;
+        }
+
         GameObject[] hit = GameObject.FindGameObjectsWithTag("HitBox");
         GameObject[] weapon = GameObject.FindGameObjectsWithTag("Weapon");
         GameObject[] powerup = GameObject.FindGameObjectsWithTag("PowerUp");

@@ -20,6 +20,7 @@ public class GeneticArenaV2 : MonoBehaviour
     private float timeLeft;
     private WaitForSeconds tick;
     private Coroutine matchTimer;
+    private Chromozome lastBest;
 
     public Action<int[], Chromozome, float> UpdateArenaUI;
     private int ind; //First Step
@@ -37,12 +38,6 @@ public class GeneticArenaV2 : MonoBehaviour
 
     private void ProcessNextFight()
     {
-        if (matchTimer != null)
-        {
-            StopCoroutine(matchTimer);
-            matchTimer = null;
-        }
-
         if (bestOfCount == bestOf)
         {
             ind++;
@@ -57,7 +52,7 @@ public class GeneticArenaV2 : MonoBehaviour
 
         if (genCount == generations)
         {
-            var best = ga.PopNow[population - 1];
+            var best = lastBest;
             Utility.AppendTxt("Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\GeneticArenaV2\\BestV2.txt", "BestGenes: Aggresive: " + best.genes[0] + " Defensive: " + best.genes[1] + " Greedy: " + best.genes[2] + " Win: " + best.wins + " Loss: " + best.losses + " Win% " + (ga.Fitness(best) * 100f));
             Application.Quit();
         }
@@ -72,6 +67,7 @@ public class GeneticArenaV2 : MonoBehaviour
     {
         ga.Evaluate();
         ga.RankPop();
+        lastBest = new Chromozome(ga.PopNow[population - 1].genes) { wins = ga.PopNow[population - 1].wins, losses = ga.PopNow[population - 1].losses };
         Utility.AppendTxt("Assets\\Scripts\\AI\\BrainsMono\\Randsmart\\GeneticArenaV2\\ArenaHistoryV2.txt", "Generation: " + (genCount + 1));
         LogToHistory();
         ga.CrossMating();
@@ -130,6 +126,12 @@ public class GeneticArenaV2 : MonoBehaviour
 
     private void ResetArena()
     {
+        if (matchTimer != null)
+        {
+            StopCoroutine(matchTimer);
+            matchTimer = null;
+        }
+
         GameObject[] hit = GameObject.FindGameObjectsWithTag("HitBox");
         GameObject[] weapon = GameObject.FindGameObjectsWithTag("Weapon");
         GameObject[] powerup = GameObject.FindGameObjectsWithTag("PowerUp");
