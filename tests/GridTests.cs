@@ -158,7 +158,7 @@ public class GridTests
         for (int frame = 0; frame < 300; frame++)
         {
             Host.Frame();
-            System.Threading.Thread.Sleep(5);
+            System.Threading.Thread.Sleep(10);
         }
 
         Assert.Equal(new[] { "second 16" }, delivered.Where(d => d.StartsWith("first") || d.StartsWith("second")));
