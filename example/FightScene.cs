@@ -272,6 +272,7 @@ public static class FightScene
 public class AttackClips : MonoBehaviour
 {
     public const float Swing = 0.2f;
+    private static readonly string[] Triggers = { "Punch", "AirPunch", "Kick", "AirKick" };
 
     [SerializeField] private Collider2D fist;
     [SerializeField] private Collider2D foot;
@@ -295,7 +296,7 @@ public class AttackClips : MonoBehaviour
             limb = null;
             combat.SignalAttackEnd();
         }
-        foreach (string trigger in new[] { "Punch", "AirPunch", "Kick", "AirKick" })
+        foreach (string trigger in Triggers)
         {
             if (!animator.GetBool(trigger))
             {
