@@ -52,6 +52,15 @@ public class BrainTests
         Host.Run(1f);
         Assert.True(walker.transform.position.x < 4f);
         Assert.Equal(-1f, walker.transform.localScale.x);
+
+        // A new goal replaces the one still being walked to; a goal at another height ends once its x is reached.
+        float x = walker.transform.position.x;
+        AIActions.GoToPosition(walker.GetComponent<MovementV3>(), new Vector2(x + 2f, 3f));
+        Host.Run(2f);
+        Assert.True(walker.transform.position.x > x + 1.5f);
+        walker.transform.position = new Vector2(x - 2f, 0.3f);
+        Host.Run(1f);
+        Assert.True(walker.transform.position.x < x - 1.5f);
     }
 
     [Fact]

@@ -70,6 +70,7 @@ public class SenseTests
         Scene.Fighter(new Vector2(-4f, 0.3f));
         Object.Instantiate(FightScene.Cannon(Scene.Data), new Vector2(4f, 0.2f), Quaternion.identity);
         Object.Instantiate(FightScene.Globe(Scene.Data, FightScene.StatusEffects()), new Vector2(6f, 0.4f), Quaternion.identity);
+        FightScene.Sight();
         Host.Run(0.2f);
 
         Assert.Equal("HitBox", Assert.Single(VisionOC.GetPlayerList()).tag);

@@ -146,12 +146,12 @@ public class ToolTests
         Scene.Level();
         GameObject jumper = Build.Inactive("Jumper", new Vector2(-4f, 3f));
         Rigidbody2D body = jumper.Add<Rigidbody2D>();
-        jumper.Add<CustomSpeed>("gravity", 9.81f, "jumpHeight", 50f);
+        jumper.Add<CustomSpeed>("gravity", -9.81f, "jumpHeight", 2f);
         jumper.SetActive(true);
         Host.Frame();
         Host.Press("up");
         Host.Frame();
-        Assert.Equal(Mathf.Sqrt(2f * 9.81f * 0.02f * 50f), body.velocity.y, 2);
+        Assert.Equal(Mathf.Sqrt(2f * 9.81f * 2f), body.velocity.y, 2);
 
         BoxCollider2D box = Scripted<BoxCollider2D>("Box", new Vector2(5f, 5f), "sizeValue", new Vector2(2f, 4f));
         Scripted<QuadrantScript>("Quadrant", Vector2.zero, "objectToMove", box);

@@ -18,7 +18,7 @@ public class CustomSpeed : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.UpArrow))
         {
-            rb2D.velocity = new Vector2(0f,Mathf.Sqrt(  0-  2*(-gravity) *Time.deltaTime *jumpHeight));     //velY = sqrt(-2*gravity * deltaTime * h)
+            rb2D.velocity = new Vector2(0f,Mathf.Sqrt(  0-  2*gravity *jumpHeight));     //velY = sqrt(-2*gravity * h)
         }
     }
 }

@@ -17,7 +17,7 @@ public class PlayerInfo : MonoBehaviour
 
     public Transform Transf { get; private set; }
 
-    private void Start()
+    private void OnEnable()
     {
         Health = GetComponent<Health>();
         Energy = GetComponent<Energy>();

@@ -73,6 +73,16 @@ public static class Utility
 
     }
 
+    //Stops the coroutine that running holds for this runner, then starts routine in its place
+    public static void RestartCoroutine(Dictionary<MonoBehaviour, Coroutine> running, MonoBehaviour runner, IEnumerator routine)
+    {
+        if (running.TryGetValue(runner, out Coroutine previous))
+        {
+            runner.StopCoroutine(previous);
+        }
+        running[runner] = runner.StartCoroutine(routine);
+    }
+
     static IEnumerator DelayedCoroutine(MonoBehaviour runner, System.Action func, float delay)
     {
         WaitForSeconds wait = new WaitForSeconds(delay);

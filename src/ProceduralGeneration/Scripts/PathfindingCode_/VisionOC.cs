@@ -21,14 +21,14 @@ public class VisionOC : MonoBehaviour
     */
     private void Awake()
     {
+        playerList = new List<Collider2D>();
+        weaponList = new List<Collider2D>();
+        powerupList = new List<Collider2D>();
         if (instance != null)
         {
             return;
         }
         instance = this;
-        playerList = new List<Collider2D>();
-        weaponList = new List<Collider2D>();
-        powerupList = new List<Collider2D>();
     }
 
     void Start()

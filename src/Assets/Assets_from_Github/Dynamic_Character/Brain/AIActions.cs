@@ -10,31 +10,33 @@ using UnityEngine;
 
 public class AIActions : MonoBehaviour
 {
+    private static readonly Dictionary<MonoBehaviour, Coroutine> moves = new Dictionary<MonoBehaviour, Coroutine>();
+    private static readonly Dictionary<MonoBehaviour, Coroutine> actions = new Dictionary<MonoBehaviour, Coroutine>();
+
     public static void GoToPosition(MovementV3 movement, Vector2 position)
     {
-        movement.StopCoroutine(AtoBCoroutine(movement, position));
-        movement.StartCoroutine(AtoBCoroutine(movement, position));
+        Utility.RestartCoroutine(moves, movement, AtoBCoroutine(movement, position));
 
     }
     public static void GoToPosition(MovementV3 movement, Vector3 position, float duration)
     {
-        movement.StopCoroutine(AtoBCoroutine(movement, position, duration));
-        movement.StartCoroutine(AtoBCoroutine(movement, position, duration));
+        Utility.RestartCoroutine(moves, movement, AtoBCoroutine(movement, position, duration));
 
     }
 
     public static void DoAction(MonoBehaviour runner, System.Action action, float duration)  //you need to pass func pointer
     {
-        runner.StopCoroutine(TimedActionCoroutine(action, duration));
-        runner.StartCoroutine(TimedActionCoroutine(action, duration));
+        Utility.RestartCoroutine(actions, runner, TimedActionCoroutine(action, duration));
     }
     //Actions
     private static IEnumerator AtoBCoroutine(MovementV3 movement ,Vector3 position)
     {
 
         Transform runner = movement.transform.root;
+        float side = Mathf.Sign(position.x - runner.position.x);
         //Note that you cannot call these control function when the gameobject is inactive
-        while (!Mathf.Approximately(runner.position.x, position.x) || !Mathf.Approximately(runner.position.y, position.y) )
+        //Only moves left or right: ends once the position's x is reached or passed
+        while (Mathf.Sign(position.x - runner.position.x) == side)
         {
                 Vector2 distanceVector = position - runner.position;
 

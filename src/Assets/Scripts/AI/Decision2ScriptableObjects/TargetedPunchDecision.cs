@@ -33,14 +33,14 @@ public class TargetedPunchDecision : Decision2
     {
         Debug.Log("TARGETED PUNCH: " + blackBoard.Read<float>("targetedPunchScore"));
 
-        Transform target = blackBoard.Read<Transform>("targetToFollow");
+        PlayerInfo target = blackBoard.Read<PlayerInfo>("enemyTarget");
 
         if (!target)
         {
             return;
         }
 
-        if (Mathf.Sign(target.position.x - utilityAgent.transform.position.x) != utilityAgent.transform.localScale.x)
+        if (Mathf.Sign(target.transform.position.x - utilityAgent.transform.position.x) != utilityAgent.transform.localScale.x)
         {
             utilityAgent.Self.Movement.Turn();
         }

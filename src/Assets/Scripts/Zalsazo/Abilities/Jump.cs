@@ -19,7 +19,7 @@ public class Jump : Ability<JumpSO>
 
     private void Update()
     {
-        if(Mathf.Approximately(rb2D.velocity.y, 0) && jumpData != null)
+        if(speed.Grounded && Mathf.Approximately(rb2D.velocity.y, 0) && jumpData != null)
         {
             CurrentJumpCharges = jumpData.MaxJumpCharges;
         }

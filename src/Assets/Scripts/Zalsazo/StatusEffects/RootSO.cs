@@ -1,9 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(menuName ="MyScriptableObjects/StatusEffects/Root")]
 public class RootSO : StatusEffectSO
 {
+    private readonly Dictionary<MonoBehaviour, Coroutine> running = new Dictionary<MonoBehaviour, Coroutine>();
+
     [SerializeField]
     private float duration;
     public override void ApplyEffect(Transform target)
@@ -17,8 +20,7 @@ public class RootSO : StatusEffectSO
         CharacterState state = target.root.GetComponent<CharacterState>();
 
         duration = Mathf.Abs(duration);
-        state.StopCoroutine(RootCoroutine(state, duration));
-        state.StartCoroutine(RootCoroutine(state, duration));
+        Utility.RestartCoroutine(running, state, RootCoroutine(state, duration));
     }
 
     public static IEnumerator RootCoroutine(CharacterState state, float duration)

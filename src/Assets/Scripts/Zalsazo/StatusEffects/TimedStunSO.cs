@@ -1,9 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(menuName ="MyScriptableObjects/StatusEffects/TimedStun")]
 public class TimedStunSO : StatusEffectSO
 {
+    private readonly Dictionary<MonoBehaviour, Coroutine> running = new Dictionary<MonoBehaviour, Coroutine>();
+
     [SerializeField]
     private float duration;
 
@@ -18,8 +21,7 @@ public class TimedStunSO : StatusEffectSO
         CharacterState state = target.root.GetComponent<CharacterState>();
         Animator animator = target.root.GetComponent<Animator>();
         
-        state.StopCoroutine(TimedStunCoroutine(state, duration, animator));
-        state.StartCoroutine(TimedStunCoroutine(state, duration, animator));
+        Utility.RestartCoroutine(running, state, TimedStunCoroutine(state, duration, animator));
     }
 
     public IEnumerator TimedStunCoroutine(CharacterState state, float duration, Animator animator)

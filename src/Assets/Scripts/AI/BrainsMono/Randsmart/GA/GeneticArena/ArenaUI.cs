@@ -9,7 +9,7 @@ public class ArenaUI : MonoBehaviour
     [SerializeField] private Text redStats;
     [SerializeField] private Text timer;
 
-    private void Start()
+    private void OnEnable()
     {
         arena.UpdateArenaUI += UpdateUI;    
     }

@@ -63,8 +63,8 @@ public class GA
 
     public int BinarySelect()
     {
-        var x = rng.Next(0, population - 1);
-        var y = rng.Next(0, population - 1);
+        var x = rng.Next(0, population);
+        var y = rng.Next(0, population);
 
         if (PopNow[x].fitness > PopNow[y].fitness)
             return x;

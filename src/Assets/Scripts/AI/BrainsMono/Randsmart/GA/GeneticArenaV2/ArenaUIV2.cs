@@ -8,7 +8,7 @@ public class ArenaUIV2 : MonoBehaviour
     [SerializeField] private Text blueStats;
     [SerializeField] private Text timer;
 
-    private void Start()
+    private void OnEnable()
     {
         arena.UpdateArenaUI += UpdateUI;    
     }

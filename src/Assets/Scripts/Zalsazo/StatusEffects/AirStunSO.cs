@@ -1,9 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "MyScriptableObjects/StatusEffects/AirStun")]
 public class AirStunSO : StatusEffectSO
 {
+    private readonly Dictionary<MonoBehaviour, Coroutine> running = new Dictionary<MonoBehaviour, Coroutine>();
+
     public override void ApplyEffect(Transform target)
     {
         Health health = target.root.GetComponent<Health>();
@@ -16,8 +19,7 @@ public class AirStunSO : StatusEffectSO
         CharacterState state = target.root.GetComponent<CharacterState>();
         Animator animator = target.root.GetComponent<Animator>();
         
-        state.StopCoroutine(AirStunCoroutine(rb2D, state, animator));
-        state.StartCoroutine(AirStunCoroutine(rb2D, state, animator));
+        Utility.RestartCoroutine(running, state, AirStunCoroutine(rb2D, state, animator));
     }
 
     public IEnumerator AirStunCoroutine(Rigidbody2D rb2D, CharacterState state, Animator animator)
