@@ -27,6 +27,13 @@ public class GridTests
         Assert.Equal(Node.NodeType.Platform, cells.WorldPointToNode(new Vector2(0f, 2.75f)).type);
         Assert.Same(cells.WorldPointToNode(target.position), cells.path.Last());
         Assert.DoesNotContain(cells.path, n => n.type == Node.NodeType.Wall);
+
+        // A grid placed away from the origin maps world points onto its own nodes.
+        GameObject shiftedGrid = Build.Inactive("ShiftedGrid", new Vector2(0f, 4f));
+        Grid shifted = shiftedGrid.Add<Grid>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "playerTransform", seeker.transform);
+        shiftedGrid.SetActive(true);
+        Assert.Equal(Node.NodeType.Wall, shifted.WorldPointToNode(new Vector2(0f, -0.25f)).type);
+        Assert.Equal(Node.NodeType.Platform, shifted.WorldPointToNode(new Vector2(0f, 2.75f)).type);
     }
 
     [Fact]
@@ -41,6 +48,19 @@ public class GridTests
 
         Assert.True(Mathf.Abs(seeker.transform.position.x - 4f) < 1f);
         Assert.Equal(NodeV2.NodeType.EdgeL, cells.WorldPointToNode(new Vector2(-7.9f, 0.25f)).type);
+
+        // From a fixed start the path stays put: the follower walks on to its last node, coming within the margin of it.
+        pathfinder.seeker = Build.Object("Start", new Vector2(4f, 0.3f)).transform;
+        target.position = new Vector2(5.5f, 0.3f);
+        Host.Run(2f);
+        Assert.True(Mathf.Abs(seeker.transform.position.x - 5.5f) < 1f);
+
+        // A grid placed away from the origin maps world points onto its own nodes.
+        GameObject shiftedGrid = Build.Inactive("ShiftedGrid", new Vector2(0f, 4f));
+        GridV2 shifted = shiftedGrid.Add<GridV2>("gridWorldSize", new Vector2(20f, 12f), "nodeDiameter", 0.5f, "nodeMargin", 0.2f);
+        shiftedGrid.SetActive(true);
+        Assert.Equal(NodeV2.NodeType.Wall, shifted.WorldPointToNode(new Vector2(0f, -0.25f)).type);
+        Assert.Equal(NodeV2.NodeType.Platform, shifted.WorldPointToNode(new Vector2(0f, 2.75f)).type);
     }
 
     [Fact]
@@ -64,6 +84,9 @@ public class GridTests
         Assert.Same(cells.WorldPointToNode(target.position), cells.path.Last());
         Host.Run(2f);
         Assert.True(Mathf.Abs(seeker.transform.position.x - 4f) < 1f);
+
+        pathfinder.With("simplify", true).FindPath(new Vector2(-6f, 0.3f), target.position);
+        Assert.Same(cells.WorldPointToNode(target.position), cells.path.Last());
     }
 
     [Fact]
@@ -86,6 +109,10 @@ public class GridTests
         Host.Frame();
         Host.Release("b");
         Assert.True(((Coroutine)Scene.Field(pathfinder, "someCoroutine")) != null);
+
+        // A node reached again by a dearer route keeps its cheaper parent: straight up is cheapest here.
+        pathfinder.With("vertCost", 5).FindPath(new Vector2(-6f, 0.3f), new Vector2(-6f, 1.3f));
+        Assert.Equal(new[] { cells.WorldPointToNode(new Vector2(-6f, 0.8f)), cells.WorldPointToNode(new Vector2(-6f, 1.3f)) }, cells.path);
     }
 
     [Fact]
@@ -119,13 +146,21 @@ public class GridTests
         Follow(follower, target, 5f);
         Assert.True(fighter.transform.position.x < -3f);
         Assert.Equal(0.3f, fighter.transform.position.y, 1);
+
+        // A new path replaces one partly followed: the follower starts on it from its first node.
+        target.position = new Vector2(6f, 0.3f);
+        Follow(follower, target, 1f, 50);
+        float x = fighter.transform.position.x;
+        target.position = new Vector2(x - 1.5f, 0.3f);
+        Follow(follower, target, 1f, 50);
+        Assert.True(fighter.transform.position.x < x - 1f);
     }
 
-    private static void Follow(NodeFollower follower, Transform target, float seconds)
+    private static void Follow(NodeFollower follower, Transform target, float seconds, int requestEvery = 5)
     {
         for (int frame = 0; frame < seconds * 50; frame++)
         {
-            if (frame % 5 == 0)
+            if (frame % requestEvery == 0)
             {
                 follower.RequestPath(target);
             }
@@ -165,6 +200,16 @@ public class GridTests
         Assert.Contains("other 196", delivered);
         Assert.Contains("at once 195", delivered);
         Assert.True(fighter.transform.position.x > -2f);
+
+        // A new path replaces one partly followed: the follower starts on it from its first node.
+        NodeFollowerV5 follower = fighter.GetComponent<NodeFollowerV5>().With("timer", 1000f);
+        float x = fighter.transform.position.x;
+        follower.SetPath(Enumerable.Range(1, 12).Select(i => grid.WorldPointToNode(new Vector2(x - i * 0.5f, 0.3f))).ToList());
+        Host.Run(0.5f);
+        x = fighter.transform.position.x;
+        follower.SetPath(new List<NodeV4> { grid.WorldPointToNode(new Vector2(x + 0.5f, 0.3f)), grid.WorldPointToNode(new Vector2(x + 1f, 0.3f)) });
+        Host.Run(0.5f);
+        Assert.True(fighter.transform.position.x > x + 0.5f);
     }
 
     [Fact]
@@ -179,6 +224,9 @@ public class GridTests
         pathfinder.FindPath(request, result => result.callback(result.path));
         Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(6f, 0.3f)), found.Last());
         Assert.DoesNotContain(found, n => n.type == NodeV4.NodeType.Wall);
+
+        new PathfinderV6(Scene.Grid, true).FindPath(request, result => result.callback(result.path));
+        Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(6f, 0.3f)), found.Last());
 
         found = null;
         pathfinder.StartThread(request, result => result.callback(result.path));
@@ -207,7 +255,7 @@ public class GridTests
         Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(0f, 0.3f)), path.Last());
 
         pathfinder.With("simplify", true).FindPath(new PathRequest(new Vector2(-6f, 0.3f), new Vector2(6f, 0.3f), p => { }), result => path = result.path);
-        Assert.Equal(new[] { -5.25f, 5.75f }, path.Select(n => n.WorldPos.x));
+        Assert.Equal(new[] { -5.25f, 5.75f, 6.25f }, path.Select(n => n.WorldPos.x));
         Assert.Equal(14 * 2 + 10 * 3, pathfinder.GetDistanceNode(Scene.Grid.WorldPointToNode(Vector2.zero), Scene.Grid.WorldPointToNode(new Vector2(2.5f, 1f))));
         Assert.Same(Scene.Grid.WorldPointToNode(new Vector2(0f, 4f)), Scene.Grid.WorldPointToNode(new Vector2(-50f, 50f)));
 

@@ -24,7 +24,7 @@ public class AstarCellFollower : MonoBehaviour
 
         Debug.Log(nextIndex + " " + finalPath.Count);
         // move the target to the next one
-        if (nextIndex >= finalPath.Count-1 && finalPath.Count == 1 )
+        if (nextIndex >= finalPath.Count)
             nextIndex = 0;
 
 
@@ -40,7 +40,7 @@ public class AstarCellFollower : MonoBehaviour
             if (grid.WorldPointToNode(transform.position) == finalPath[nextIndex] 
                 || Vector2.Distance(transform.position, finalPath[nextIndex].WorldPos) <= grid.nodeMargin)
             {
-                nextIndex++;
+                nextIndex = Mathf.Min(nextIndex + 1, finalPath.Count - 1);
             }
 
             int xDir = Mathf.Clamp(finalPath[nextIndex].GridX - grid.WorldPointToNode(transform.position).GridX, -1, 1);

@@ -176,8 +176,8 @@ public class GridV2 : MonoBehaviour
     // Project the given world coordinates to grid coordinates
     public NodeV2 WorldPointToNode(Vector2 worldPos)
     {
-        float percentX = (worldPos.x + gridWorldSize.x / 2) / gridWorldSize.x;
-        float percentY = (worldPos.y + gridWorldSize.y / 2) / gridWorldSize.y;
+        float percentX = (worldPos.x - transform.position.x + gridWorldSize.x / 2) / gridWorldSize.x;
+        float percentY = (worldPos.y - transform.position.y + gridWorldSize.y / 2) / gridWorldSize.y;
 
         // clamp to the grid bounds
         percentX = Mathf.Clamp01(percentX);

@@ -209,7 +209,7 @@ public class GridV3 : MonoBehaviour
                 if (nodeCheck == playerNode)
                     Gizmos.color = Color.black;
 
-                if (nodeCheck.type == NodeV3.NodeType.Wall)
+                else if (nodeCheck.type == NodeV3.NodeType.Wall)
                     Gizmos.color = Color.red;
                 else if (nodeCheck.type == NodeV3.NodeType.Platform)
                     Gizmos.color = Color.cyan;

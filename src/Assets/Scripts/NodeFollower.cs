@@ -23,6 +23,7 @@ public class NodeFollower : MonoBehaviour
     private void SetPath(List<NodeV4> path)
     {
         this.path = path;
+        nextIndex = 0;
     }
 
     public void RequestPath(Transform target){

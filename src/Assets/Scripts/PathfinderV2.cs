@@ -57,7 +57,7 @@ public class PathfinderV2 : MonoBehaviour
 
                 int neighbourCost = currentNode.gCost + GetDistanceNode(currentNode, neighbour) + neighbour.jumpCost * vertCost;
 
-                if (neighbourCost < neighbour.gCost + neighbour.jumpCost * vertCost || !openList.Contains(neighbour))
+                if (neighbourCost < neighbour.gCost || !openList.Contains(neighbour))
                 {
                     neighbour.gCost = neighbourCost;
                     neighbour.hCost = GetDistanceNode(neighbour, targetNode);

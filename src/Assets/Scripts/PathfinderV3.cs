@@ -59,7 +59,7 @@ public class PathfinderV3 : MonoBehaviour
 
                     // Move back to StandP
 
-                    for (int i = 1; i < pathCheck.Count; i++)
+                    for (int i = 1, count = pathCheck.Count; i < count; i++)
                     {
                         NodeV3 currentPathNode = currentNodeCheck;
 
@@ -96,6 +96,10 @@ public class PathfinderV3 : MonoBehaviour
                     {
                         int nodeRX = currentNodeCheck.GridX + offsetR;
                         int nodeLX = currentNodeCheck.GridX - offsetL;
+                        if (!grid.WithinBoundaries(nodeRX, currentNodeCheck.GridY) || !grid.WithinBoundaries(nodeLX, currentNodeCheck.GridY))
+                        {
+                            break;
+                        }
 
                         // get the smaller distance between the target and the either side
                         int statementR = ((float)Vector2.Distance(grid.grid[nodeRX, currentNodeCheck.GridY].WorldPos, start.WorldPos) <
@@ -129,6 +133,10 @@ public class PathfinderV3 : MonoBehaviour
                         }
                     }
 
+                    if (!grid.WithinBoundaries(currentNodeCheck.GridX, currentNodeCheck.GridY + 1))
+                    {
+                        break;
+                    }
                     // move up as soon as repeating horizontal path is detected
                     if (lineNode == currentNodeCheck)
                     {
@@ -212,7 +220,7 @@ public class PathfinderV3 : MonoBehaviour
                 
                 int newMovementCostToNeighbour = currentNode.gCost + GetDistanceNode(currentNode, neighbour) + neighbour.jumpCost * vertCost;
 
-                if (newMovementCostToNeighbour < neighbour.gCost + neighbour.jumpCost * vertCost || !openList.Contains(neighbour))
+                if (newMovementCostToNeighbour < neighbour.gCost || !openList.Contains(neighbour))
                 {
                     neighbour.gCost = newMovementCostToNeighbour;
                     neighbour.hCost = GetDistanceNode(neighbour, endNode);
@@ -251,6 +259,10 @@ public class PathfinderV3 : MonoBehaviour
     {
         List<NodeV3> newPath = new List<NodeV3>();
         Vector2 pastDirection = Vector2.zero;
+        if (path.Count > 0)
+        {
+            newPath.Add(path[0]);     //the end node
+        }
         for (int i = 1; i < path.Count; i++)
         {
             Vector2 direction = new Vector2(path[i - 1].GridX - path[i].GridX, path[i - 1].GridY - path[i].GridY);

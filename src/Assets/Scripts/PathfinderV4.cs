@@ -25,7 +25,10 @@ public class PathfinderV4 : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.V))
         {
-            
+            if (someCoroutine != null)
+            {
+                StopCoroutine(someCoroutine);
+            }
             someCoroutine = StartCoroutine(SomeCoroutine());
         }
 
@@ -84,7 +87,7 @@ public class PathfinderV4 : MonoBehaviour
                 
                 int newMovementCostToNeighbour = currentNode.gCost + GetDistanceNode(currentNode, neighbour) + neighbour.jumpCost * vertCost;
 
-                if (newMovementCostToNeighbour < neighbour.gCost + neighbour.jumpCost * vertCost || !openList.Contains(neighbour))
+                if (newMovementCostToNeighbour < neighbour.gCost || !openList.Contains(neighbour))
                 {
                     neighbour.gCost = newMovementCostToNeighbour;
                     neighbour.hCost = GetDistanceNode(neighbour, endNode);
@@ -123,6 +126,10 @@ public class PathfinderV4 : MonoBehaviour
     {
         List<NodeV4> newPath = new List<NodeV4>();
         Vector2 pastDirection = Vector2.zero;
+        if (path.Count > 0)
+        {
+            newPath.Add(path[0]);     //the end node
+        }
         for (int i = 1; i < path.Count; i++)
         {
             Vector2 direction = new Vector2(path[i - 1].GridX - path[i].GridX, path[i - 1].GridY - path[i].GridY);

@@ -28,8 +28,12 @@ public class ThreadTest : MonoBehaviour
     {
         while(functionToRunInMainThread.Count > 0)
         {
-            Action action = functionToRunInMainThread[0];
-            functionToRunInMainThread.RemoveAt(0);
+            Action action;
+            lock (functionToRunInMainThread)
+            {
+                action = functionToRunInMainThread[0];
+                functionToRunInMainThread.RemoveAt(0);
+            }
             action();
         }
 
@@ -59,7 +63,10 @@ public class ThreadTest : MonoBehaviour
     /// <param name="someFunction"></param>
     private void QueueMainThreadFunction(Action someFunction)
     {
-        functionToRunInMainThread.Add(someFunction);
+        lock (functionToRunInMainThread)
+        {
+            functionToRunInMainThread.Add(someFunction);
+        }
     }
 
     /// <summary>

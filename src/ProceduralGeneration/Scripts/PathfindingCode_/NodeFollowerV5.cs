@@ -40,6 +40,7 @@ public class NodeFollowerV5 : MonoBehaviour
     public void SetPath(List<NodeV4> path)
     {
         this.path = path;
+        nextIndex = 0;
     }
 
     private void RequestPath()

@@ -95,7 +95,7 @@ public class PathfinderV5
                     continue;
                 }
                 int newMovCostToNgh = node.gCost + GetDistanceNode(node, neighbour) + neighbour.jumpCost * vertCost;
-                if (newMovCostToNgh < neighbour.gCost + neighbour.jumpCost * vertCost || (!openSet.Contains(neighbour)))
+                if (newMovCostToNgh < neighbour.gCost || (!openSet.Contains(neighbour)))
                 {
                     neighbour.gCost = newMovCostToNgh;
                     neighbour.hCost = GetDistanceNode(neighbour, endNode);

@@ -77,7 +77,7 @@ public class PathfinderV6
                     continue;
                 }
                 int newMovCostToNgh = node.gCost + GetDistanceNode(node, neighbour) + neighbour.jumpCost * vertCost;
-                if (newMovCostToNgh < neighbour.gCost + neighbour.jumpCost * vertCost || (!openSet.Contains(neighbour)))
+                if (newMovCostToNgh < neighbour.gCost || (!openSet.Contains(neighbour)))
                 {
                     neighbour.gCost = newMovCostToNgh;
                     neighbour.hCost = GetDistanceNode(neighbour, endNode);
@@ -121,6 +121,10 @@ public class PathfinderV6
     {
         List<NodeV4> path_simplified = new List<NodeV4>();
         Vector2 dir_old = Vector2.zero;
+        if (path.Count > 0)
+        {
+            path_simplified.Add(path[0]);     //the end node
+        }
 
         for (int i = 1; i < path.Count; i++)
         {

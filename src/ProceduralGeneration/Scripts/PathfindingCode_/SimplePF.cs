@@ -92,7 +92,7 @@ public class SimplePF : MonoBehaviour
                 movement.Jump();
                 return;
             }
-            else if (!rayHitU.transform.CompareTag("Wall") && rayHitR || rayHitL)
+            else if (!rayHitU.transform.CompareTag("Wall") && (rayHitR || rayHitL))
             {
                 movement.Jump();
                 return;

@@ -58,7 +58,7 @@ public class PathfinderNodeSO : ScriptableObject
                 if (neb.type == NodeV4.NodeType.Wall) continue;
                 if (neb.type == NodeV4.NodeType.Platform && node.GridY > neb.GridY) continue; //unable to go through platform from bottom
                 int newCost = node.gCost + GetDistanceNode(node, neb) + (neb.jumpCost * vertCost); //G cost of to checked neighbour node
-                if (newCost < neb.gCost + (neb.jumpCost * vertCost) || !openSet.Contains(neb))     // if the checked neb is shorter or if the neb in unexplord set
+                if (newCost < neb.gCost || !openSet.Contains(neb))     // if the checked neb is shorter or if the neb in unexplord set
                 {
                     neb.gCost = newCost;       //then replace the cost values with this new lower cost
                     neb.hCost = GetDistanceNode(neb, endNode);
@@ -104,6 +104,10 @@ public class PathfinderNodeSO : ScriptableObject
     {
         List<NodeV4> simplified = new List<NodeV4>();
         Vector2 directionOld = Vector2.zero;
+        if (path.Count > 0)
+        {
+            simplified.Add(path[0]);     //the end node
+        }
         for(int i=1; i < path.Count; i++)
         {
             Vector2 directionnew = new Vector2(path[i-1].GridX - path[i].GridX, path[i-1].GridY - path[i].GridY);
