@@ -7,7 +7,7 @@ public class NodeFollowerSO : ScriptableObject
     
     public void RequestPath(CharacterBrain brain, Vector2 target)
     {
-        PathRequestManager.RequestPath(new PathRequest((Vector2)brain.transform.position, target, path => { brain.Memorize<System.Collections.Generic.List<NodeV4>>("path", path); }));
+        PathRequestManager.RequestPath(new PathRequest(brain.transform.position, target, path => { brain.Memorize<System.Collections.Generic.List<NodeV4>>("path", path); }));
     }
     
     public void FollowPath(CharacterBrain brain, MovementV3 movement, Transform transform, Rigidbody2D rb2D)
@@ -57,7 +57,7 @@ public class NodeFollowerSO : ScriptableObject
             if(targetY<0 && rb2D.velocity.y <= 0)
                 movement.Jump();
 
-            if ((object)grid.WorldPointToNode(transform.position) == (object)path[nextIndex] || Vector2.Distance(transform.position,path[nextIndex].WorldPos) < grid.nodeDiameter/2)
+            if (grid.WorldPointToNode(transform.position) == path[nextIndex] || Vector2.Distance(transform.position,path[nextIndex].WorldPos) < grid.nodeDiameter/2)
             {
                 nextIndex++;
             }

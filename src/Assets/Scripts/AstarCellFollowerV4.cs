@@ -31,23 +31,23 @@ public class AstarCellFollowerV4 : MonoBehaviour
                 return;
             }
 
-            int xMove = Mathf.Clamp(path[nextIndex].GridX - grid.WorldPointToNode((Vector2)transform.position).GridX, -1, 1);
-            int yMove = Mathf.Clamp(grid.WorldPointToNode((Vector2)transform.position).GridY - path[nextIndex].GridY, -1, 1);
+            int xMove = Mathf.Clamp(path[nextIndex].GridX - grid.WorldPointToNode(transform.position).GridX, -1, 1);
+            int yMove = Mathf.Clamp(grid.WorldPointToNode(transform.position).GridY - path[nextIndex].GridY, -1, 1);
 
-            if (Vector2.Distance((Vector2)transform.position, path[path.Count - 1].WorldPos) < grid.nodeDiameter / 2)
+            if (Vector2.Distance(transform.position, path[path.Count - 1].WorldPos) < grid.nodeDiameter / 2)
             {
                 Debug.Log("reached point");
                 nextIndex = 0;
                 return;
             }
 
-            if (xMove == 0 && path[nextIndex].GridY < grid.WorldPointToNode((Vector2)transform.position).GridY)
+            if (xMove == 0 && path[nextIndex].GridY < grid.WorldPointToNode(transform.position).GridY)
             {
-                if(grid.WorldPointToNode((Vector2)transform.position).type == NodeV4.NodeType.EdgeL)
+                if(grid.WorldPointToNode(transform.position).type == NodeV4.NodeType.EdgeL)
                 {
                     movement.MoveLR(-1);
                 }
-                else if(grid.WorldPointToNode((Vector2)transform.position).type == NodeV4.NodeType.EdgeR)
+                else if(grid.WorldPointToNode(transform.position).type == NodeV4.NodeType.EdgeR)
                 {
                     movement.MoveLR(1);
                 }
@@ -60,7 +60,7 @@ public class AstarCellFollowerV4 : MonoBehaviour
                 movement.Jump();
             }
 
-            if (grid.WorldPointToNode((Vector2)transform.position) == path[nextIndex] || Vector2.Distance((Vector2)transform.position, path[nextIndex].WorldPos) < grid.nodeDiameter / 2)
+            if (grid.WorldPointToNode(transform.position) == path[nextIndex] || Vector2.Distance(transform.position, path[nextIndex].WorldPos) < grid.nodeDiameter / 2)
             {
                 Debug.Log("Next");
                 nextIndex++;

@@ -42,22 +42,22 @@ public class NodeFollower : MonoBehaviour
                 return;
             }
 
-            int xMove = Mathf.Clamp(path[nextIndex].GridX - grid.WorldPointToNode((Vector2)transform.position).GridX, -1, 1);
-            int yMove = Mathf.Clamp(grid.WorldPointToNode((Vector2)transform.position).GridY - path[nextIndex].GridY, -1, 1);
+            int xMove = Mathf.Clamp(path[nextIndex].GridX - grid.WorldPointToNode(transform.position).GridX, -1, 1);
+            int yMove = Mathf.Clamp(grid.WorldPointToNode(transform.position).GridY - path[nextIndex].GridY, -1, 1);
 
-            if (Vector2.Distance((Vector2)transform.position, path[path.Count - 1].WorldPos) < grid.nodeMargin)
+            if (Vector2.Distance(transform.position, path[path.Count - 1].WorldPos) < grid.nodeMargin)
             {
                 nextIndex = 0;
                 return;
             }
 
-            if (path[nextIndex].GridY < grid.WorldPointToNode((Vector2)transform.position).GridY)
+            if (path[nextIndex].GridY < grid.WorldPointToNode(transform.position).GridY)
             {
-                if(grid.WorldPointToNode((Vector2)transform.position).type == NodeV4.NodeType.EdgeL)
+                if(grid.WorldPointToNode(transform.position).type == NodeV4.NodeType.EdgeL)
                 {
                     xMove = -1;
                 }
-                else if(grid.WorldPointToNode((Vector2)transform.position).type == NodeV4.NodeType.EdgeR)
+                else if(grid.WorldPointToNode(transform.position).type == NodeV4.NodeType.EdgeR)
                 {
                     xMove = 1;
                 }
@@ -69,7 +69,7 @@ public class NodeFollower : MonoBehaviour
                 movement.Jump();
             }
 
-            if (grid.WorldPointToNode((Vector2)transform.position) == path[nextIndex] || Vector2.Distance((Vector2)transform.position, path[nextIndex].WorldPos) < grid.nodeMargin)
+            if (grid.WorldPointToNode(transform.position) == path[nextIndex] || Vector2.Distance(transform.position, path[nextIndex].WorldPos) < grid.nodeMargin)
             {
                 nextIndex++;
             }

@@ -102,8 +102,8 @@ public class PathfinderV3 : MonoBehaviour
                         }
 
                         // get the smaller distance between the target and the either side
-                        int statementR = ((float)Vector2.Distance(grid.grid[nodeRX, currentNodeCheck.GridY].WorldPos, start.WorldPos) <
-                                        (float)Vector2.Distance(grid.grid[nodeLX, currentNodeCheck.GridY].WorldPos, start.WorldPos)) ? 1 : 0;
+                        int statementR = (Vector2.Distance(grid.grid[nodeRX, currentNodeCheck.GridY].WorldPos, start.WorldPos) <
+                                        Vector2.Distance(grid.grid[nodeLX, currentNodeCheck.GridY].WorldPos, start.WorldPos)) ? 1 : 0;
 
                         if (statementR > 0)
                         {

@@ -45,7 +45,7 @@ public class SimplePF : MonoBehaviour
             return;
         }
 
-        Vector2 dir = (Vector2)target.position - (Vector2)transform.position;
+        Vector2 dir = target.position - transform.position;
 
         CheckLR(dir);
 

@@ -104,8 +104,8 @@ public class GeneticArena : MonoBehaviour
         Health blueHealth = blue.GetComponent<Health>();
         Health redHealth = red.GetComponent<Health>();
 
-        blueHealth.OnGOEvent += new Action(() => { AddToScore(c1, 0, 1); AddToScore(c2, 1, 0); ResetArena(); });
-        redHealth.OnGOEvent += new Action(() => { AddToScore(c2, 0, 1); AddToScore(c1, 1, 0); ResetArena(); });
+        blueHealth.OnGOEvent += () => { AddToScore(c1, 0, 1); AddToScore(c2, 1, 0); ResetArena(); };
+        redHealth.OnGOEvent += () => { AddToScore(c2, 0, 1); AddToScore(c1, 1, 0); ResetArena(); };
       
         blueHealth.AddToLives(-9999);
         redHealth.AddToLives(-9999);

@@ -97,8 +97,8 @@ public class GeneticArenaV2 : MonoBehaviour
         Health blueHealth = blue.GetComponent<Health>();
         Health redHealth = red.GetComponent<Health>();
 
-        blueHealth.OnGOEvent += new Action(() => { AddToScore(c, 0, 1); ResetArena(); });
-        redHealth.OnGOEvent += new Action(() => { AddToScore(c, 1, 0); ResetArena(); });
+        blueHealth.OnGOEvent += () => { AddToScore(c, 0, 1); ResetArena(); };
+        redHealth.OnGOEvent += () => { AddToScore(c, 1, 0); ResetArena(); };
 
         blueHealth.AddToLives(-9999);
         redHealth.AddToLives(-9999);
