@@ -22,31 +22,23 @@ public abstract class Consideration2<T> : ScriptableObject where T : MonoBehavio
 
     public float ScoreConsideration(UtilityAgent2 utilityAgent, BlackBoard blackBoard, T target)
     {
-        float finalScore = 0;
         float normalizedX = PrepareX(utilityAgent, blackBoard, target);
-        float curveSlope = Slope;
-        float curveExp = Exp;
-        float curveXOffset = XOffset;
-        float curveYOffset = YOffset;
 
         if (curveType == CurveType.Linear)
         {
-            finalScore = curveSlope * Mathf.Pow((normalizedX - curveXOffset), curveExp) + curveYOffset;
-            return Mathf.Clamp01(finalScore);
+            return Mathf.Clamp01(slope * Mathf.Pow((normalizedX - xOffset), exp) + yOffset);
         }
         else if (curveType == CurveType.Logistic)
         {
-            finalScore = curveExp / (1 + Mathf.Pow(1000 * curveSlope * Mathf.Exp(1f), -normalizedX + curveXOffset)) + curveYOffset;
-            return Mathf.Clamp01(finalScore);
+            return Mathf.Clamp01(exp / (1 + Mathf.Pow(1000 * slope * Mathf.Exp(1f), -normalizedX + xOffset)) + yOffset);
         }
         else if (curveType == CurveType.Sine)
         {
-            finalScore = curveSlope * Mathf.Sin(curveExp * normalizedX + curveXOffset) + curveYOffset;
-            return Mathf.Clamp01(finalScore);
+            return Mathf.Clamp01(slope * Mathf.Sin(exp * normalizedX + xOffset) + yOffset);
         }
         else
         {
-            return finalScore;
+            return 0;
         }
     }
 }

@@ -13,7 +13,6 @@ public abstract class Decision2 : ScriptableObject
     {
         float modFactor = 1 - (1f / considerations);
         float makeUpValue = (1 - score) * modFactor;
-        float result = score + (makeUpValue * score);
-        return result;
+        return score + (makeUpValue * score);
     }
 }

@@ -15,8 +15,6 @@ public class KnockbackSO : ScriptableObject
         }
         
         Rigidbody2D rb = target.root.GetComponent<Rigidbody2D>();
-        CharacterState cs = target.root.GetComponent<CharacterState>();
-        Speed sp = target.root.GetComponent<Speed>();
         
         Vector2 dir = (target.root.position - runner.root.position);
         dir = new Vector2(Mathf.Sign(dir.x),Mathf.Sign(dir.y)).normalized; //simple direction

@@ -46,14 +46,12 @@ public class HardCoded : MonoBehaviour
 
         if (!combat.HasWeapon() && VisionOC.GetWeaponList().Count > 0)
         {
-            var nearestWeapon = VisionOC.GetWeaponList().OrderBy(w => Vector2.Distance(transform.position, w.transform.position)).FirstOrDefault(w => w);
-            target = nearestWeapon;
+            target = VisionOC.GetWeaponList().OrderBy(w => Vector2.Distance(transform.position, w.transform.position)).FirstOrDefault(w => w);
         }
 
         if (health.CurrentHP <= health.MaxHP/2f && VisionOC.GetPowerupList().Count > 0)
         {
-            var nearestPowerup = VisionOC.GetPowerupList().OrderBy(p => Vector2.Distance(transform.position, p.transform.position)).FirstOrDefault(p => p);
-            target = nearestPowerup;
+            target = VisionOC.GetPowerupList().OrderBy(p => Vector2.Distance(transform.position, p.transform.position)).FirstOrDefault(p => p);
         }
 
         if (sense.InDanger && !health.IsInvulPowerUp.Value)

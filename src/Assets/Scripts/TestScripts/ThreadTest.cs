@@ -77,8 +77,7 @@ public class ThreadTest : MonoBehaviour
         Thread.Sleep(5000);//slow operation
         pos *= 2;
 
-        Action q = delegate ()
-        { transform.position = pos; };
-        QueueMainThreadFunction(q);
+        QueueMainThreadFunction(delegate ()
+        { transform.position = pos; });
     }
 }

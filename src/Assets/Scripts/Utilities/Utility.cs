@@ -85,9 +85,7 @@ public static class Utility
 
     static IEnumerator DelayedCoroutine(MonoBehaviour runner, System.Action func, float delay)
     {
-        WaitForSeconds wait = new WaitForSeconds(delay);
-
-        yield return wait;
+        yield return new WaitForSeconds(delay);
 
         func();
     }

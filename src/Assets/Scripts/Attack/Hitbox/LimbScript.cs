@@ -33,9 +33,7 @@ public class LimbScript : MonoBehaviour
             return;
         }
 
-        //GET RB2D OF TARGET || OFFICIAL: COMBAT
-        Rigidbody2D targetRb2D = target.transform.root.GetComponent<Rigidbody2D>();
-        CharacterState cs = target.transform.root.GetComponent<CharacterState>();
+        //GET COMBAT OF TARGET
         Combat targetCombat = target.transform.root.GetComponent<Combat>();
 
         //TAKE DAMAGE 

@@ -5,8 +5,6 @@ public class HealthConsideration2 : PlayerConsideration
 {
     public override float PrepareX(UtilityAgent2 decisionTaker, BlackBoard blackBoard, PlayerInfo target)
     {
-        float curHP = target.Health.CurrentHP;
-        float maxHP = target.Health.MaxHP;
-        return curHP / maxHP;
+        return target.Health.CurrentHP / target.Health.MaxHP;
     }
 }
