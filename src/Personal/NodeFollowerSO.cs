@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "MyScriptableObjects/Pathfollower/NodeFollower")]
@@ -7,12 +8,12 @@ public class NodeFollowerSO : ScriptableObject
     
     public void RequestPath(CharacterBrain brain, Vector2 target)
     {
-        PathRequestManager.RequestPath(new PathRequest(brain.transform.position, target, path => { brain.Memorize<System.Collections.Generic.List<NodeV4>>("path", path); }));
+        PathRequestManager.RequestPath(new PathRequest(brain.transform.position, target, path => { brain.Memorize<List<NodeV4>>("path", path); }));
     }
     
     public void FollowPath(CharacterBrain brain, MovementV3 movement, Transform transform, Rigidbody2D rb2D)
     {
-        var path = brain.Remember<System.Collections.Generic.List<NodeV4>>("path");
+        var path = brain.Remember<List<NodeV4>>("path");
         var nextIndex = brain.Remember<int>("nextIndex");
 
         if (path != null && path.Count > 0)
@@ -21,7 +22,7 @@ public class NodeFollowerSO : ScriptableObject
             {
                 path.Clear();
                 nextIndex = 0;
-                brain.Memorize<System.Collections.Generic.List<NodeV4>>("path", path);
+                brain.Memorize<List<NodeV4>>("path", path);
                 brain.Memorize<int>("nextIndex", nextIndex);
                 return;
             }

@@ -125,23 +125,23 @@ public class GA
 
     public Chromozome Mutate(Chromozome m)
     {
-        var rng1 = rng.Next(0, 101);
+        var chanceRoll = rng.Next(0, 101);
         var value = (float)rng.NextDouble() * 0.1f;
 
-        if (rng1 > (mutationChance * 100) || value == 0f)
+        if (chanceRoll > (mutationChance * 100) || value == 0f)
         {
             return m;
         }
 
-        var rng2 = rng.Next(0, m.genes.Length);
+        var geneIndex = rng.Next(0, m.genes.Length);
 
         if (rng.Next(0,2) == 0)
         {
-            m.genes[rng2] += (1 - m.genes[rng2]) * value;
+            m.genes[geneIndex] += (1 - m.genes[geneIndex]) * value;
         }
         else
         {
-            m.genes[rng2] -= m.genes[rng2] * value;
+            m.genes[geneIndex] -= m.genes[geneIndex] * value;
         }
 
         return m;
